@@ -1,0 +1,804 @@
+using Microsoft.SqlServer.Management.Smo;
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Windows.Forms;
+
+namespace Generator
+{
+    public partial class frmMain : Form
+    {
+        #region paramters
+
+        /// <summary>
+        /// Becomes true after the first fully successful generation and enables Execute from then
+        /// on.
+        /// </summary>
+        bool flag = false;
+        /// <summary>
+        /// One builder per procedure kind, reused for every table and emptied after each file is
+        /// written.
+        /// </summary>
+        StringBuilder sellectAll = new StringBuilder();
+        StringBuilder getByFk = new StringBuilder();
+        StringBuilder getByIndex = new StringBuilder();
+        StringBuilder Insert = new StringBuilder();
+        StringBuilder update = new StringBuilder();
+        StringBuilder delete = new StringBuilder();
+
+        private string Join { get; set; }
+        private string RefrencedSelectedTable { get; set; }
+        public Server server { get; set; }
+        private string SelectedDbName { get; set; }
+        private Table SelectedTable { get; set; }
+        /// <summary>
+        /// Schema and name joined with a dot, without brackets.
+        /// </summary>
+        private string SelectedTableFullName { get { return SelectedTable.Schema + "." + SelectedTable.Name; } }
+        private string spBody { get; set; }
+        private string allSP { get; set; }
+        /// <summary>
+        /// Length of the last table's script only, not of allSP.
+        /// </summary>
+        public int spLength { get; set; }
+
+        #endregion
+
+        public frmMain()
+        {
+            InitializeComponent();
+        }
+
+        private void frmMain_Load(object sender, EventArgs e)
+        {
+            // The initial output folder comes from the FilePath application setting.
+            txtFolderPath.Text = Assistant.GetAppSettingValue("FilePath");
+            // This form expects a ConnectionForm as its Owner; any other owner makes this cast
+            // throw.
+            server = ((ConnectionForm)Owner).CurrentServer;
+            // Select-all stays disabled until a table list is loaded.
+            cbSellectAll.Enabled = false;
+            foreach (Database db in server.Databases)
+            {
+                cboDatabaseList.Items.Add(db.Name);
+            }
+        }
+
+        private void btnGenerate_Click(object sender, EventArgs e)
+        {
+            // Needs at least one checked table and at least one procedure type.
+            if (clbTables.CheckedItems.Count > 0 && (cbGetAll.Checked || cbGetByF.Checked || cbGetByIndex.Checked || cbInsert.Checked || cbDelete.Checked || cbUpdate.Checked))
+            {
+                progressMain.Visible = true;
+                progressMain.Minimum = 0;
+                progressMain.Maximum = clbTables.CheckedItems.Count;
+                // Starts at 1 and moves one step per table written.
+                progressMain.Value = 1;
+                progressMain.Step = 1;
+                // The form is disabled while generating, so no input reaches it mid-loop. CreateSP
+                // catches its own exceptions, so the next line always runs.
+                Enabled = false;
+                CreateSP();
+                Enabled = true;
+                if (flag)
+                    btnExe.Enabled = true;
+            }
+            else
+                MessageBox.Show(" Please select a Table and Store Procedure Type ");
+        }
+
+        private void CreateSP()
+        {
+            // Only emptiness is checked here; a path that does not exist fails when the first file
+            // is opened.
+            if (txtFolderPath.Text.Trim() == "")
+                MessageBox.Show("Please Select the Path");
+            else
+            {
+                try
+                {
+                    // To get all the selected table in the CheckedListBox  
+                    for (int i = 0; i < clbTables.CheckedItems.Count; i++)
+                    {
+                        //Extract Table Name and Schema Name
+                        string itemSName = clbTables.CheckedItems[i].ToString();
+                        // Splits the "Name(Schema)" label built in btnRefresh_Click. LastIndexOf
+                        // keeps a '(' inside the table name in the table part. For "Orders(dbo)",
+                        // lIndexBracket is 6 and rIndexBracket is 10, which gives schema "dbo" and
+                        // table "Orders".
+                        int lIndexBracket = itemSName.LastIndexOf('(');
+                        int rIndexBracket = itemSName.LastIndexOf(')');
+                        string schemaName = itemSName.Substring(lIndexBracket + 1, rIndexBracket - lIndexBracket - 1);
+                        string tableName = itemSName.Substring(0, lIndexBracket);
+
+                        //To get the fields of SelectedTable
+                        SelectedTable = server.Databases[SelectedDbName].Tables[tableName, schemaName];
+
+                        string path = txtFolderPath.Text.Trim();
+
+
+                        //Write all the Procedures together in one file
+                        string text = string.Format("{0}\\{1}{2}", path, itemSName, ".sql");
+
+                        spSelectAll(tableName);
+                        spGetByFK();
+                        spGetByIndexes();
+                        spInsert();
+                        spUpdate();
+                        spDelete();
+
+                        StreamWriter sw = new StreamWriter(text, false);
+                        // The order of concatenation fixes the order of procedures in the file:
+                        // select all, by foreign key, by index, insert, update, delete.
+                        spBody = sellectAll.ToString() + getByFk.ToString() + getByIndex.ToString() + Insert.ToString() + update.ToString() + delete.ToString();
+                        spLength = spBody.Length;
+                        // allSP is only ever appended to, so it holds every script generated since
+                        // the form opened. btnExe_Click sends all of it.
+                        allSP += spBody;
+                        sw.WriteLine(spBody);
+                        sw.Close();
+                        sw.Dispose();
+                        // Each builder is emptied after its file is written, so the next table
+                        // starts from empty text. Setting Capacity to 0 after Length reaches 0
+                        // also releases the grown buffer.
+                        int sl = sellectAll.Length;
+                        sellectAll.Remove(0, sl);
+                        sellectAll.Capacity = 0;
+                        int gsl = getByFk.Length;
+                        getByFk.Remove(0, gsl);
+                        getByFk.Capacity = 0;
+                        int gbl = getByIndex.Length;
+                        getByIndex.Remove(0, gbl);
+                        getByIndex.Capacity = 0;
+                        int il = Insert.Length;
+                        Insert.Remove(0, il);
+                        Insert.Capacity = 0;
+                        int ul = update.Length;
+                        update.Remove(0, ul);
+                        update.Capacity = 0;
+                        int dl = delete.Length;
+                        delete.Remove(0, dl);
+                        delete.Capacity = 0;
+                        progressMain.PerformStep();
+                    }
+                    MessageBox.Show("Stored Procedures Generated Successfully.");
+                    // Set only after every checked table is written. It enables Execute in
+                    // btnGenerate_Click, and nothing here sets it back to false.
+                    flag = true;
+                    progressMain.ResetText();
+                }
+                catch (Exception ex)
+                {
+                    // Any exception stops the loop. Files already written for earlier tables stay,
+                    // and flag is not set by this run.
+                    MessageBox.Show(ex.Message);
+                }
+            }
+        }
+
+        private void spSelectAll(string selectedTableName)
+        {
+            if (cbGetAll.Checked)
+            {
+                // The USE line names the database shown in the combo box, so the script targets it
+                // when run from a file.
+                sellectAll.AppendFormat("USE {0}\n", cboDatabaseList.SelectedItem.ToString());
+                string spHeader = Assistant.CreateHeader(SelectedTable, spType: "SelectAll");
+                sellectAll.AppendFormat("\n{0}\n", spHeader);
+
+                List<string> tabelColumnsTypeNames = new List<string>();
+                // Type names are lowercased so the checks below match regardless of case.
+                for (int k = 0; k < SelectedTable.Columns.Count; k++) tabelColumnsTypeNames.Add(SelectedTable.Columns[k].DataType.ToString().ToLower());
+
+                // These types cannot be used to order inside ROW_NUMBER(), so such tables get no
+                // paging parameters and no RowNumber column, only the plain field list.
+                if (tabelColumnsTypeNames.Contains("image") || tabelColumnsTypeNames.Contains("ntext") || tabelColumnsTypeNames.Contains("text") || tabelColumnsTypeNames.Contains("xml"))
+                {
+                    sellectAll.Append(@"/***  Invalid SQL Server data type , so can not use Row_Number()  ***/");
+                    sellectAll.Append(" \n AS\n");
+                    sellectAll.Append("\n SELECT\n");
+                }
+                else
+                {
+                    sellectAll.Append("@OrderByExperssion varchar(max)=null,"
+                        + '\n' +
+                        "@OrderByDirection char(1)='D'");
+
+                    sellectAll.Append(" \n AS\n");
+                    // With no order argument the first column is used for ordering.
+                    string initialOrderBy = SelectedTable.Columns[0].Name;
+                    sellectAll.Append("SET @OrderByDirection = COALESCE(@OrderByDirection,'D')\n");
+                    sellectAll.AppendFormat("SET @OrderByExperssion = COALESCE(@OrderByExperssion,'{0}')", initialOrderBy);
+                    sellectAll.Append("\nIF LEN(@OrderByDirection) > 1  SET @OrderByDirection = UPPER(LEFT(@OrderByDirection,1))");
+                    sellectAll.Append("\n \nSELECT\n");
+                    Assistant.RowNumberHeader(sellectAll);
+                    Assistant.RowNumberBody(SelectedTable, sellectAll, SelectedDbName);
+                    // Each referenced table's part is preceded by a comma, so the list built for
+                    // ROW_NUMBER() stays comma-separated.
+                    if (SelectedTable.ForeignKeys.Count > 0)
+                    {
+                        for (int s = 0; s < SelectedTable.ForeignKeys.Count; s++)
+                        {
+                            Table tbl = server.Databases[SelectedDbName].Tables[SelectedTable.ForeignKeys[s].ReferencedTable, SelectedTable.ForeignKeys[s].ReferencedTableSchema];
+                            sellectAll.Append(",");
+                            Assistant.RowNumberBody(tbl, sellectAll, SelectedDbName);
+                        }
+                    }
+
+                    // The closing parenthesis and the RowNumber alias end the expression built by
+                    // the Assistant calls above.
+                    sellectAll.Append(")" + '\n' + "AS RowNumber ," + "\n");
+                }
+
+                string fields = Assistant.GetFields(SelectedTable, SelectedDbName);
+                sellectAll.AppendFormat("\n\r{0}", fields);
+
+                string fk = string.Empty;
+                if (SelectedTable.ForeignKeys.Count > 0)
+                {
+                    // The fields of every referenced table follow the table's own fields, each
+                    // group preceded by a comma.
+                    foreach (ForeignKey foreignKey in SelectedTable.ForeignKeys)
+                    {
+                        sellectAll.Append(string.Concat(',', '\n'));
+                        Table tbl = server.Databases[SelectedDbName].Tables[foreignKey.ReferencedTable, foreignKey.ReferencedTableSchema];
+                        sellectAll.Append(Assistant.GetFields(tbl, SelectedDbName));
+                    }
+                }
+
+                sellectAll.AppendFormat("\n FROM {0}", SelectedTableFullName);
+
+                for (int i = 0; i < SelectedTable.ForeignKeys.Count; i++)
+                {
+                    string RefereancedTableName = SelectedTable.ForeignKeys[i].ReferencedTable;
+                    string RefereancedTableSchemaName = SelectedTable.ForeignKeys[i].ReferencedTableSchema; ;
+                    string RefereancedKey = SelectedTable.ForeignKeys[i].ReferencedKey;
+
+                    string Inner_Left = string.Empty;
+                    string choise = string.Empty;
+
+                    IndexCollection indexes = server.Databases[SelectedDbName].Tables[RefereancedTableName, RefereancedTableSchemaName].Indexes;
+                    for (int iIndex = 0; iIndex < indexes.Count; iIndex++)
+                    {
+                        // Only the index whose name equals the foreign key's ReferencedKey is
+                        // used. Its indexed columns are paired by position with the foreign key
+                        // columns, so both lists must be in the same order.
+                        if (indexes[iIndex].Name == RefereancedKey)
+                        {
+                            for (int ii = 0; ii < indexes[iIndex].IndexedColumns.Count; ii++)
+                            {
+                                string FKColumn = SelectedTable.ForeignKeys[i].Columns[ii].Name;
+
+                                // A nullable foreign key column gets a LEFT join, so rows whose
+                                // key is NULL still come back; a non-nullable one gets an INNER
+                                // join. "LEFT " is padded to the width of "INNER".
+                                choise = SelectedTable.Columns[FKColumn].Nullable ? "LEFT " : "INNER";
+
+                                Inner_Left = Inner_Left + string.Format("\t\n {0} JOIN {1} ON  {2}.[{3}] = [{6}].[{4}].[{5}] ",
+                                                          choise,
+                                                          indexes[iIndex].Parent,
+                                                          indexes[iIndex].Parent,
+                                                          indexes[iIndex].IndexedColumns[ii].Name,//Ref.Table Key name in ON...=
+                                                          selectedTableName,//Table name which has FK
+                                                          FKColumn,// Column name that FK (Relationship)
+                                                          RefereancedTableSchemaName);// Schema of the referenced table
+                            }
+                        }
+                    }
+                    sellectAll.Append(Inner_Left);
+                }
+                sellectAll.Append("\n GO \n");//used for  slq server
+                sellectAll.Append("/**********************************************************************************/");
+                sellectAll.Append("\n\n");
+            }
+        }
+
+        private void spGetByFK()
+        {
+            if (cbGetByF.Checked)
+            {
+                if (SelectedTable.ForeignKeys.Count > 0)
+                {
+
+                    getByFk.AppendFormat("USE {0}\n", cboDatabaseList.SelectedItem.ToString());
+                    for (int i = 0; i < SelectedTable.ForeignKeys.Count; i++)
+                    {
+                        string spName = string.Empty;
+                        string param = string.Empty;
+                        string dataType = string.Empty;
+                        for (int j = 0; j < SelectedTable.ForeignKeys[i].Columns.Count; j++)
+                        {
+                            // The procedure suffix joins the key columns with "And". For
+                            // CustomerId and RegionId it gives "SelectByCustomerIdAndRegionId".
+                            spName += SelectedTable.ForeignKeys[i].Columns[j].Name.ToString();
+                            if (j != SelectedTable.ForeignKeys[i].Columns.Count - 1)
+                                spName += "And";
+                        }
+                        string spHeader = Assistant.CreateHeader(SelectedTable, spType: "SelectBy" + spName);
+                        getByFk.Append(spHeader);
+                        for (int inp = 0; inp < SelectedTable.ForeignKeys[i].Columns.Count; inp++)
+                        {
+                            param = SelectedTable.ForeignKeys[i].Columns[inp].Name;
+                            string paramtype = SelectedTable.ForeignKeys[i].Columns[inp].Name;
+                            dataType = SelectedTable.Columns[paramtype].DataType.ToString();
+                            getByFk.AppendFormat("\n@{0} {1}", param, dataType);
+                            if (inp != SelectedTable.ForeignKeys[i].Columns.Count - 1)
+                                getByFk.Append(",");
+                        }
+                        // This comma separates the last key parameter from the two paging
+                        // parameters that follow.
+                        getByFk.Append(",\n");
+                        getByFk.Append("@OrderByExperssion varchar(max)=null," + '\n' + "@OrderByDirection char(1)='D'");
+                        getByFk.Append(" \n AS\n");
+                        // The default sort column is the table's second column, so this needs at
+                        // least two columns. With one, the indexer throws and the catch in
+                        // CreateSP shows the message.
+                        string initialOrderBy = SelectedTable.Columns[1].Name;
+                        getByFk.Append("SET @OrderByDirection = COALESCE(@OrderByDirection,'D')\n");
+                        getByFk.AppendFormat("SET @OrderByExperssion = COALESCE(@OrderByExperssion,'{0}')", initialOrderBy);
+                        getByFk.Append("\nIF LEN(@OrderByDirection) > 1  SET @OrderByDirection = UPPER(LEFT(@OrderByDirection,1))");
+                        getByFk.Append("\n SELECT\n");
+                        Assistant.RowNumberHeader(getByFk);
+                        Assistant.RowNumberBody(SelectedTable, getByFk, SelectedDbName);
+
+                        if (SelectedTable.ForeignKeys.Count > 0)
+                        {
+                            for (int inr = 0; inr < SelectedTable.ForeignKeys.Count; inr++)
+                            {
+                                Table tbl = server.Databases[SelectedDbName].Tables[SelectedTable.ForeignKeys[inr].ReferencedTable, SelectedTable.ForeignKeys[inr].ReferencedTableSchema];
+                                getByFk.Append(",");
+                                Assistant.RowNumberBody(tbl, getByFk, SelectedDbName);
+                            }
+                        }
+
+                        getByFk.Append(")" + '\n' + "AS RowNumber ," + "\n");
+                        string fields = Assistant.GetFields(SelectedTable, SelectedDbName);
+                        getByFk.AppendFormat("\n\r{0}", fields);
+
+                        string fk = string.Empty;
+                        if (SelectedTable.ForeignKeys.Count > 0)
+                        {
+                            foreach (ForeignKey foreignKey in SelectedTable.ForeignKeys)
+                            {
+                                getByFk.Append(string.Concat(',', '\n'));
+
+                                Table tbl = server.Databases[SelectedDbName].Tables[foreignKey.ReferencedTable, foreignKey.ReferencedTableSchema];
+                                getByFk.Append(Assistant.GetFields(tbl, SelectedDbName));
+                            }
+                        }
+                        getByFk.AppendFormat("\n FROM {0}\n ", SelectedTableFullName);
+
+                        for (int x = 0; x < SelectedTable.ForeignKeys.Count; x++)
+                        {
+                            string RefereancedTableName = SelectedTable.ForeignKeys[x].ReferencedTable;
+                            string RefereancedTableSchemaName = SelectedTable.ForeignKeys[x].ReferencedTableSchema;
+                            string RefereancedKey = SelectedTable.ForeignKeys[x].ReferencedKey;
+
+                            string Inner_Left = string.Empty;
+                            string choise = string.Empty;
+
+                            IndexCollection indexes = server.Databases[SelectedDbName].Tables[RefereancedTableName, RefereancedTableSchemaName].Indexes;
+                            for (int iIndex = 0; iIndex < indexes.Count; iIndex++)
+                            {
+                                if (indexes[iIndex].Name == RefereancedKey)
+                                {
+                                    for (int ii = 0; ii < indexes[iIndex].IndexedColumns.Count; ii++)
+                                    {
+                                        string FKColumn = SelectedTable.ForeignKeys[x].Columns[ii].Name;
+
+                                        choise = SelectedTable.Columns[FKColumn].Nullable ? "LEFT " : "INNER";
+
+                                        Inner_Left = Inner_Left + string.Format("\t\n {0} JOIN {1} ON  {2}.[{3}] = [{6}].[{4}].[{5}] ",
+                                                                  choise,
+                                                                  indexes[iIndex].Parent,
+                                                                  indexes[iIndex].Parent,
+                                                                  indexes[iIndex].IndexedColumns[ii].Name,//Ref.Table Key name in ON...=
+                                                                  SelectedTable.Name,//Table name which has FK
+                                                                  FKColumn, // Column name that FK (Relationship)
+                                                                  RefereancedTableSchemaName); // Schema of the referenced table
+                                    }
+                                    getByFk.Append(Inner_Left);
+
+                                    // A line break follows the joins of a multi-column key.
+                                    if (indexes[iIndex].IndexedColumns.Count - 1 > 0)
+                                        getByFk.Append("  \n");
+                                }
+                            }
+                        }
+
+                        getByFk.Append("\n WHERE \n ");
+                        for (int g = 0; g < SelectedTable.ForeignKeys[i].Columns.Count; g++)
+                        {
+                            // Each key column is compared with the parameter of the same name, and
+                            // the tests are joined with "and".
+                            getByFk.AppendFormat("\t\t {0}.[{1}]=@{2}", SelectedTable.ForeignKeys[i].Parent, SelectedTable.ForeignKeys[i].Columns[g].Name, SelectedTable.ForeignKeys[i].Columns[g].Name);
+                            if (g != SelectedTable.ForeignKeys[i].Columns.Count - 1)
+                                getByFk.Append("  and \n");
+                        }
+                        getByFk.Append("\n GO \n");//used for  slq server
+                        getByFk.Append("/**********************************************************************************/");
+                        getByFk.Append("\n\n");
+                    }
+                }
+            }
+        }
+
+        private void spGetByIndexes()
+        {
+            if (cbGetByIndex.Checked)
+            {
+                if (SelectedTable.Indexes.Count > 0)
+                {
+                    getByIndex.AppendFormat("USE {0}\n", cboDatabaseList.SelectedItem.ToString());
+                    for (int i = 0; i < SelectedTable.Indexes.Count; i++)
+                    {
+                        string spName = string.Empty;
+                        string param = string.Empty;
+                        string dataType = string.Empty;
+                        for (int j = 0; j < SelectedTable.Indexes[i].IndexedColumns.Count; j++)
+                        {
+                            // One procedure is written per index, named after its columns in the
+                            // same way as the foreign key procedures.
+                            spName += SelectedTable.Indexes[i].IndexedColumns[j].Name.ToString();
+                            if (j != SelectedTable.Indexes[i].IndexedColumns.Count - 1)
+                                spName += "And";
+                        }
+                        string spHeader = Assistant.CreateHeader(SelectedTable, spType: "SelectBy" + spName);
+                        getByIndex.Append(spHeader);
+                        for (int inp = 0; inp < SelectedTable.Indexes[i].IndexedColumns.Count; inp++)
+                        {
+                            param = SelectedTable.Indexes[i].IndexedColumns[inp].Name;
+                            string paramtype = SelectedTable.Indexes[i].IndexedColumns[inp].Name;
+                            dataType = SelectedTable.Columns[paramtype].DataType.ToString();
+                            getByIndex.AppendFormat("\n@{0} {1}", param, dataType);
+                            if (inp != SelectedTable.Indexes[i].IndexedColumns.Count - 1)
+                                getByIndex.Append(",");
+                        }
+                        // Index lookups get no paging parameters and no RowNumber column.
+                        getByIndex.Append(" \n AS\n \nSELECT");
+                        string fields = Assistant.GetFields(SelectedTable, SelectedDbName);
+                        getByIndex.AppendFormat("\n\r{0}", fields);
+
+                        string fk = string.Empty;
+                        if (SelectedTable.ForeignKeys.Count > 0)
+                        {
+                            foreach (ForeignKey foreignKey in SelectedTable.ForeignKeys)
+                            {
+                                getByIndex.Append(string.Concat(',', '\n'));
+
+                                Table tbl = server.Databases[SelectedDbName].Tables[foreignKey.ReferencedTable, foreignKey.ReferencedTableSchema];
+                                getByIndex.Append(Assistant.GetFields(tbl, SelectedDbName));
+                            }
+                        }
+                        getByIndex.AppendFormat("\n FROM {0}\n ", SelectedTableFullName);
+
+                        for (int x = 0; x < SelectedTable.ForeignKeys.Count; x++)
+                        {
+                            string RefereancedTableName = SelectedTable.ForeignKeys[x].ReferencedTable;
+                            string RefereancedTableSchemaName = SelectedTable.ForeignKeys[x].ReferencedTableSchema;
+                            string RefereancedKey = SelectedTable.ForeignKeys[x].ReferencedKey;
+
+                            string Inner_Left = string.Empty;
+                            string choise = string.Empty;
+
+                            IndexCollection indexes = server.Databases[SelectedDbName].Tables[RefereancedTableName, RefereancedTableSchemaName].Indexes;
+                            for (int iIndex = 0; iIndex < indexes.Count; iIndex++)
+                            {
+                                if (indexes[iIndex].Name == RefereancedKey)
+                                {
+                                    for (int ii = 0; ii < indexes[iIndex].IndexedColumns.Count; ii++)
+                                    {
+                                        string FKColumn = SelectedTable.ForeignKeys[x].Columns[ii].Name;
+
+                                        choise = SelectedTable.Columns[FKColumn].Nullable ? "LEFT " : "INNER";
+
+                                        Inner_Left = Inner_Left + string.Format("\t\n {0} JOIN {1} ON  {2}.[{3}] = [{6}].[{4}].[{5}] ",
+                                                                  choise,
+                                                                  indexes[iIndex].Parent,
+                                                                  indexes[iIndex].Parent,
+                                                                  indexes[iIndex].IndexedColumns[ii].Name,//Ref.Table Key name in ON...=
+                                                                  SelectedTable.Name,//Table name which has FK
+                                                                  FKColumn, // Column name that FK (Relationship)
+                                                                  RefereancedTableSchemaName); // Schema of the referenced table
+                                    }
+                                    getByIndex.Append(Inner_Left);
+
+                                    if (indexes[iIndex].IndexedColumns.Count - 1 > 0)
+                                        getByIndex.Append("  \n");
+                                }
+                            }
+                        }
+                        getByIndex.Append("\n WHERE \n ");
+                        for (int iSel = 0; iSel < SelectedTable.Indexes[i].IndexedColumns.Count; iSel++)
+                        {
+                            getByIndex.AppendFormat("\t\t {0}.[{1}]=@{2}", SelectedTable.Indexes[i].Parent, SelectedTable.Indexes[i].IndexedColumns[iSel].Name, SelectedTable.Indexes[i].IndexedColumns[iSel].Name);
+                            if (iSel != SelectedTable.Indexes[i].IndexedColumns.Count - 1)
+                                getByIndex.Append("  and \n");
+                        }
+                        getByIndex.Append("\n GO \n");//used for  slq server
+                        getByIndex.Append("/**********************************************************************************/");
+                        getByIndex.Append("\n\n");
+                    }
+                }
+            }
+        }
+
+        private void spInsert()
+        {
+            int pk = 0;
+            for (int nec = 0; nec < SelectedTable.Columns.Count; nec++)
+                if (SelectedTable.Columns[nec].InPrimaryKey)
+                    pk++;
+            // Insert is written only for tables with a primary key. pk counts key columns, so pk
+            // == 1 below means a single-column key.
+            if (cbInsert.Checked && pk > 0)
+            {
+                Insert.AppendFormat("USE {0}\n", cboDatabaseList.SelectedItem.ToString());
+                string spHeader = Assistant.CreateMainHeader(SelectedTable, "Insert");
+                Insert.Append(spHeader);
+                Insert.Append("\n");
+                for (int i = 0; i < SelectedTable.Columns.Count; i++)
+                {
+                    // Identity and timestamp columns get no parameter because the server supplies
+                    // their values.
+                    if (!SelectedTable.Columns[i].Identity && SelectedTable.Columns[i].DataType.ToString().ToLower() != "timestamp")
+                    {
+                        Insert.AppendFormat("{0}", Assistant.CreateParameterString(SelectedTable.Columns[i]));
+                        if (i < SelectedTable.Columns.Count - 1)
+                            Insert.Append(",\n");
+                    }
+                }
+                // When the last column is a timestamp it is skipped, but the parameter before it
+                // already got a trailing ",\n", so the last comma is removed. With columns Id
+                // (identity), Name, RowVer (timestamp), Name is written with a comma because its
+                // index 1 is below 2, and that comma is dropped here.
+                if (SelectedTable.Columns[SelectedTable.Columns.Count - 1].DataType.ToString().ToLower() == "timestamp")
+                {
+                    Insert.Remove(Insert.ToString().LastIndexOf(','), 1);
+                }
+                Insert.Append("\n AS\n");
+
+                //for UNIQUE IDENTIFIER RECORDS
+                for (int i = 0; i < SelectedTable.Columns.Count; i++)
+                {
+                    // Only when the primary key is a single uniqueidentifier column: a NULL
+                    // argument is replaced by NEWID(), so callers may omit the key.
+                    if (SelectedTable.Columns[i].DataType.ToString().ToLower() == "uniqueidentifier" && SelectedTable.Columns[i].InPrimaryKey && pk == 1)
+                    {
+                        Insert.Append("DECLARE @temp UNIQUEIDENTIFIER\n");
+                        Insert.Append("SET @temp=(SELECT NEWID())\n");
+                        Insert.AppendFormat("SET @{0}=COALESCE(@{0},@temp)", SelectedTable.Columns[i].Name);
+                        Insert.Append("\n");
+                    }
+                }
+
+                // The INSERT has no column list, so the VALUES below must follow the table's
+                // column order exactly. That is why every column is visited in order, and a
+                // timestamp column gets DEFAULT instead of being left out.
+                Insert.AppendFormat(" \n INSERT INTO [{0}].[{1}] \n", SelectedTable.Schema, SelectedTable.Name);
+                Insert.Append("\n VALUES \n");
+                Insert.Append("(\n\t");
+                for (int i = 0; i < SelectedTable.Columns.Count; i++)
+                {
+                    if (!SelectedTable.Columns[i].Identity && SelectedTable.Columns[i].DataType.ToString().ToLower() != "timestamp")
+                    {
+                        Insert.AppendFormat("@{0}", SelectedTable.Columns[i].Name);
+                        if (i < SelectedTable.Columns.Count - 1)
+                            Insert.Append(",\n\t");
+                    }
+                    if (SelectedTable.Columns[i].DataType.ToString().ToLower() == "timestamp")
+                    {
+                        Insert.Append("DEFAULT");
+                        if (i < SelectedTable.Columns.Count - 1)
+                            Insert.Append(",\n\t");
+                    }
+                }
+                Insert.Append("\n )\n");
+
+                for (int i = 0; i < SelectedTable.Columns.Count; i++)
+                {
+                    // SCOPE_IDENTITY() is returned only when the key is one identity column; with
+                    // a composite key nothing is selected.
+                    if (SelectedTable.Columns[i].Identity && pk == 1 && SelectedTable.Columns[i].InPrimaryKey)
+                        Insert.Append("\n SELECT Scope_Identity() \n");
+                }
+                Insert.Append("\n GO \n");//used for  slq server
+                Insert.Append("/**********************************************************************************/");
+                Insert.Append("\n\n");
+            }
+        }
+
+        private void spUpdate()
+        {
+            // Puts each table's update section on its own line. It is appended even when no update
+            // is written.
+            update.Append("\n");
+            List<Column> primaryKeyColumns = new List<Column>();
+            for (int i = 0; i < SelectedTable.Columns.Count; i++)
+                if (SelectedTable.Columns[i].InPrimaryKey)
+                    primaryKeyColumns.Add(SelectedTable.Columns[i]);
+            if (cbUpdate.Checked && primaryKeyColumns.Count > 0)
+            {
+                // An update is written only when at least one column is not part of the key;
+                // otherwise there is nothing to SET.
+                if (SelectedTable.Columns.Count > primaryKeyColumns.Count)
+                {
+                    update.AppendFormat("USE {0}\n", cboDatabaseList.SelectedItem.ToString());
+                    string spHeader = Assistant.CreateMainHeader(SelectedTable, "Update");
+                    update.Append(spHeader);
+                    int htimestamp = 0;
+                    for (int i = 0; i < SelectedTable.Columns.Count; i++)
+                    {
+                        // Identity columns stay in the update parameters because they may be key
+                        // columns needed in the WHERE. Only timestamp columns are left out.
+                        if (SelectedTable.Columns[i].DataType.ToString().ToLower() != "timestamp")
+                        {
+                            update.AppendFormat("{0}", Assistant.CreateParameterString(SelectedTable.Columns[i]));
+                            if (i < SelectedTable.Columns.Count - 1)
+                                update.Append(", \n");
+                        }
+                    }
+                    if (SelectedTable.Columns[SelectedTable.Columns.Count - 1].DataType.ToString().ToLower() == "timestamp")
+                    {
+                        update.Remove(update.ToString().LastIndexOf(','), 1);
+                    }
+                    update.AppendFormat("\n AS \n UPDATE [{0}].[{1}] \n", SelectedTable.Schema, SelectedTable.Name);
+                    update.Append("\n SET \n");
+                    update.Append("\n\t");
+                    bool isClmAll = false;
+                    for (int i = 0; i < SelectedTable.Columns.Count; i++)
+                    {
+                        // The SET list skips identity and timestamp columns, since neither can be
+                        // assigned.
+                        if (SelectedTable.Columns[i].DataType.ToString().ToLower() != "timestamp" && !SelectedTable.Columns[i].Identity)
+                        {
+                            isClmAll = true;
+                            update.AppendFormat("[{3}].[{0}].[{1}] = @{2}", SelectedTable.Name, SelectedTable.Columns[i].Name, SelectedTable.Columns[i].Name, SelectedTable.Schema);
+                            if (i < SelectedTable.Columns.Count - 1)
+                                update.Append(",\n\t");
+                        }
+                    }
+                    // The isClmAll guard matters: if no SET item was written, the last comma in
+                    // the text belongs to the parameter list, and removing it would break the
+                    // header.
+                    if (SelectedTable.Columns[SelectedTable.Columns.Count - 1].DataType.ToString().ToLower() == "timestamp" && isClmAll)
+                    {
+                        update.Remove(update.ToString().LastIndexOf(','), 1);
+                    }
+                    update.Append("\n WHERE \n");
+                    // The WHERE matches every primary key column, so each call touches at most one
+                    // row.
+                    for (int i = 0; i < primaryKeyColumns.Count; i++)
+                    {
+                        update.AppendFormat("[{0}].[{1}].[{2}]=@{3}", SelectedTable.Schema, SelectedTable.Name, primaryKeyColumns[i].Name, primaryKeyColumns[i].Name);
+                        if (i < primaryKeyColumns.Count - 1)
+                            update.Append(" and \n");
+                    }
+                    update.Append("\n GO \n");//used for  slq server
+                    update.Append("/**********************************************************************************/");
+                    update.Append("\n\n");
+                }
+            }
+        }
+
+        private void spDelete()
+        {
+            List<Column> primaryKeyColumns = new List<Column>();
+            for (int i = 0; i < SelectedTable.Columns.Count; i++) if (SelectedTable.Columns[i].InPrimaryKey) primaryKeyColumns.Add(SelectedTable.Columns[i]);
+
+            if (cbDelete.Checked && primaryKeyColumns.Count > 0)
+            {
+                delete.AppendFormat("USE {0}\n", cboDatabaseList.SelectedItem.ToString());
+                string spHeader = Assistant.CreateMainHeader(SelectedTable, "Delete");
+                delete.Append(spHeader);
+
+                // Delete takes only the primary key columns as parameters.
+                for (int i = 0; i < primaryKeyColumns.Count; i++)
+                {
+                    delete.AppendFormat("{0}", Assistant.CreateParameterString(primaryKeyColumns[i]));
+                    if (i < primaryKeyColumns.Count - 1)
+                        delete.Append(", \n");
+                }
+                delete.AppendFormat("\n AS \n DELETE FROM [{0}].[{1}]", SelectedTable.Schema, SelectedTable.Name);
+                delete.Append("\n WHERE \n");
+                for (int i = 0; i < primaryKeyColumns.Count; i++)
+                {
+                    delete.AppendFormat("[{0}].[{1}].[{2}]=@{3}", SelectedTable.Schema, SelectedTable.Name, primaryKeyColumns[i].Name, primaryKeyColumns[i].Name);
+                    if (i < primaryKeyColumns.Count - 1)
+                        delete.Append(" and \n");
+                }
+                delete.Append("\n GO \n");//used for  slq server
+                delete.Append("/**********************************************************************************/");
+                delete.Append("\n\n");
+            }
+        }
+
+        private void btnRefresh_Click(object sender, EventArgs e)
+        {
+            if (!string.IsNullOrEmpty(cboDatabaseList.Text))
+            {
+                clbTables.Items.Clear();
+                cbSellectAll.Enabled = true;
+                // Labels take the form "Name(Schema)"; CreateSP parses this exact format back.
+                // Tables come from SelectedDbName, which is set when the combo selection changes.
+                for (int i = 0; i < server.Databases[SelectedDbName].Tables.Count; i++)
+                    clbTables.Items.Add(server.Databases[SelectedDbName].Tables[i].Name.ToString() + "(" + server.Databases[SelectedDbName].Tables[i].Schema.ToString() + ")");
+            }
+            else
+                MessageBox.Show("please select one database");
+        }
+
+        /// <summary>
+        /// Switching database disables Execute and table select-all until tables are listed and
+        /// generated again.
+        /// </summary>
+        private void cboDatabaseList_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            cbSellectAll.Checked = false;
+            cbSellectAll.Enabled = false;
+            btnExe.Enabled = false;
+            SelectedDbName = cboDatabaseList.SelectedItem.ToString();
+        }
+
+        private void btnExe_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                // The button is enabled only after a successful generation, by which point allSP
+                // is set.
+                if (allSP.Length > 0)
+                {
+                    string queryString = allSP;
+                    // Runs the whole accumulated text in the selected database as one call.
+                    server.Databases[SelectedDbName].ExecuteNonQuery(queryString);
+                    MessageBox.Show("All stored procedure execute in SQL");
+                }
+                // Reached only on success. After an error the button stays enabled so execution
+                // can be retried.
+                btnExe.Enabled = false;
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show("An error occured : " + ex.Message);
+            }
+        }
+
+        private void cbSellectAll_CheckedChanged(object sender, EventArgs e)
+        {
+            if (cbSellectAll.Checked)
+            {
+                for (int i = 0; i < clbTables.Items.Count; i++)
+                {
+                    clbTables.SetItemChecked(i, true);
+                }
+            }
+            else
+            {
+                for (int i = 0; i < clbTables.Items.Count; i++)
+                {
+                    clbTables.SetItemChecked(i, false);
+                }
+            }
+        }
+
+        private void frmMain_FormClosed(object sender, FormClosedEventArgs e)
+        {
+            // Closing this form ends the whole application, including the owning connection form.
+            Application.Exit();
+        }
+
+        private void btnPath_Click_1(object sender, EventArgs e)
+        {
+            // The dialog result is not checked, so after cancelling, the path box takes whatever
+            // SelectedPath already holds.
+            folderBrowser.ShowDialog();
+            txtFolderPath.Text = folderBrowser.SelectedPath;
+        }
+
+        private void frmMain_FormClosing(object sender, FormClosingEventArgs e)
+        {
+        }
+    }
+}
