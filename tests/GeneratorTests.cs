@@ -22,7 +22,7 @@ public class GeneratorTests
     /// <summary>
     /// A new server folder holding the database name.db made from the statements.
     /// </summary>
-    static string Server(string name, params string[] ddl)
+    static string NewServer(string name, params string[] ddl)
     {
         string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(folder);
@@ -60,14 +60,13 @@ public class GeneratorTests
         ShowTables(main);
         Ui.Get<CheckBox>(main, "cbSellectAll").Checked = true;
         main.txtFolderPath.Text = folder;
-        frmMain form = main;
         return Ui.Answer(Ui.Get<Button>(main, "btnGenerate").PerformClick).ToArray();
     }
 
     static string Script(string table)
     {
         frmMain main;
-        string folder = Server("shop", Shop);
+        string folder = NewServer("shop", Shop);
         Generate(folder, out main);
         return File.ReadAllText(Path.Combine(folder, table + "(dbo).sql"));
     }
@@ -75,7 +74,7 @@ public class GeneratorTests
     [Fact]
     public void ConnectOpensMainWindowListingTheDatabases()
     {
-        string folder = Server("shop", Shop);
+        string folder = NewServer("shop", Shop);
         File.Copy(Path.Combine(folder, "shop.db"), Path.Combine(folder, "archive.db"));
 
         frmMain main = Connect(folder);
@@ -88,7 +87,7 @@ public class GeneratorTests
     [Fact]
     public void ShowTablesListsEachTableAndSelectAllTicksAndUnticksThem()
     {
-        frmMain main = Connect(Server("shop", Shop));
+        frmMain main = Connect(NewServer("shop", Shop));
         ShowTables(main);
         CheckedListBox tables = Ui.Get<CheckedListBox>(main, "clbTables");
         CheckBox all = Ui.Get<CheckBox>(main, "cbSellectAll");
@@ -103,7 +102,7 @@ public class GeneratorTests
     [Fact]
     public void GenerateWritesOneScriptPerTableWithAllSixKinds()
     {
-        string folder = Server("shop", Shop);
+        string folder = NewServer("shop", Shop);
         frmMain main;
 
         Assert.Equal(new[] { "Stored Procedures Generated Successfully." }, Generate(folder, out main));
@@ -126,7 +125,7 @@ public class GeneratorTests
     [Fact]
     public void ExecuteSendsTheScriptsToTheServer()
     {
-        string folder = Server("shop", Shop);
+        string folder = NewServer("shop", Shop);
         frmMain main;
         Generate(folder, out main);
 
@@ -140,7 +139,7 @@ public class GeneratorTests
     [Fact]
     public void MistakesGetTheCodesOwnAnswers()
     {
-        frmMain main = Connect(Server("shop", Shop));
+        frmMain main = Connect(NewServer("shop", Shop));
 
         Assert.Equal(new[] { "please select one database" }, Ui.Answer(Ui.Get<Button>(main, "btnRefresh").PerformClick));
         ShowTables(main);
@@ -151,7 +150,7 @@ public class GeneratorTests
     [Fact]
     public void ParameterStringsFollowTheColumnType()
     {
-        string folder = Server("types", "CREATE TABLE T (a decimal(18,2), b decimal(10), c nvarchar(-1), d varbinary(-1), e varchar(-1), x xml, t date)");
+        string folder = NewServer("types", "CREATE TABLE T (a decimal(18,2), b decimal(10), c nvarchar(-1), d varbinary(-1), e varchar(-1), x xml, t date)");
         ColumnCollection columns = Base.CurrentServer(new SqlConnectionStringBuilder { DataSource = folder }.ConnectionString)
             .Databases["types"].Tables["T", "dbo"].Columns;
 
