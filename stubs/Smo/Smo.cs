@@ -138,12 +138,14 @@ namespace Microsoft.SqlServer.Management.Smo
                 foreach (Table table in list)
                 {
                     ForeignKey fk = null;
+                    object id = null;
                     List<string> referencedColumns = new List<string>();
                     foreach (object[] row in Query(db, "SELECT id, \"table\", \"from\", \"to\" FROM pragma_foreign_key_list(@name) ORDER BY id, seq", table.Name))
                     {
-                        if (fk == null || fk.Id != Convert.ToInt64(row[0]))
+                        if (!row[0].Equals(id))
                         {
-                            fk = new ForeignKey(table, Convert.ToInt64(row[0]), (string)row[1]);
+                            id = row[0];
+                            fk = new ForeignKey(table, (string)row[1]);
                             referencedColumns = new List<string>();
                             table.ForeignKeys.Add(fk);
                         }
@@ -270,16 +272,14 @@ namespace Microsoft.SqlServer.Management.Smo
 
     public class ForeignKey
     {
-        internal ForeignKey(Table parent, long id, string referencedTable)
+        internal ForeignKey(Table parent, string referencedTable)
         {
             Parent = parent;
-            Id = id;
             ReferencedTable = referencedTable;
             ReferencedTableSchema = "dbo";
             Columns = new ForeignKeyColumnCollection();
         }
 
-        internal long Id { get; private set; }
         public Table Parent { get; private set; }
         public string ReferencedTable { get; private set; }
         public string ReferencedTableSchema { get; private set; }
