@@ -4,8 +4,8 @@ using System.Data.SqlClient;
 namespace Generator
 {
     /// <summary>
-    /// Holds one shared connection and server for the whole tool; each CurrentServer call replaces
-    /// both.
+    /// Holds one shared connection and server for the whole tool; each CurrentServer call closes
+    /// the previous connection and replaces both.
     /// </summary>
     public class Base
     {
@@ -42,6 +42,7 @@ namespace Generator
         public static Microsoft.SqlServer.Management.Smo.Server CurrentServer(string connectionString)
         {
             //construct a ServerConnection object from an ADO.NET connection object  
+            if (sqlConn != null) sqlConn.Dispose();
             sqlConn = new SqlConnection(connectionString);
             // The ServerConnection wraps this SqlConnection, so SMO opens and reuses it on demand;
             // nothing here opens it or checks the string, so a bad connection string only fails at

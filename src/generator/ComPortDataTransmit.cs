@@ -208,6 +208,7 @@ namespace Generator
 			        DeviceStateConnected = true;
 			        return myFtdiDevice;
 			    }
+			    myFtdiDevice.Close();
 			    if (FrequencyMeasured != null)
 			        FrequencyMeasured(this, new DevicesFoundArgs("Not found"));
 			    break;

@@ -37,12 +37,14 @@ namespace generator
         {
             Model3DGroup model = new Model3DGroup();
 
+            Viewport3D myViewport3D;
             // Relative path, resolved against the process working directory. A missing file throws
             // here.
-            FileStream fs = new FileStream("cylinder.xaml", FileMode.Open);
-
-            // Parse the XAML to find the ModelVisual3D.
-            Viewport3D myViewport3D = (Viewport3D)XamlReader.Load(fs);
+            using (FileStream fs = new FileStream("cylinder.xaml", FileMode.Open))
+            {
+                // Parse the XAML to find the ModelVisual3D.
+                myViewport3D = (Viewport3D)XamlReader.Load(fs);
+            }
             // Expects a Viewport3D whose first child is a ModelVisual3D holding only ModelVisual3D
             // children; anything else fails the casts.
             var myModelVisual3D = (ModelVisual3D)myViewport3D.Children[0];

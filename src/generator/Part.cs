@@ -74,9 +74,9 @@ namespace generator
             if(fileName != "")
             {
                 //Open the transform model file from the file name
-                FileStream mystream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
-                Viewport3D modelViewport = (Viewport3D)(XamlReader.Load(mystream));
-                mystream.Close();
+                Viewport3D modelViewport;
+                using (FileStream mystream = new FileStream(fileName, FileMode.Open, FileAccess.Read))
+                    modelViewport = (Viewport3D)(XamlReader.Load(mystream));
                 //The viewport will contain a modelVisual3D as the first child, retreive the model group of the modelVisual3D
                 Model3DGroup tempModel = new Model3DGroup();
                 ModelVisual3D modelVisual = (ModelVisual3D)(modelViewport.Children[0]);

@@ -29,9 +29,9 @@ namespace generator
             Model3DGroup tempModel = new Model3DGroup();
             // The sphere shape is read from sphere.xaml in the working directory each time; a
             // missing file throws FileNotFoundException.
-            FileStream mystream = new FileStream("sphere.xaml", FileMode.Open, FileAccess.Read);
-            Viewport3D sphereViewport = (Viewport3D)(XamlReader.Load(mystream));
-            mystream.Close();
+            Viewport3D sphereViewport;
+            using (FileStream mystream = new FileStream("sphere.xaml", FileMode.Open, FileAccess.Read))
+                sphereViewport = (Viewport3D)(XamlReader.Load(mystream));
             ModelVisual3D sphereVisual = (ModelVisual3D)(sphereViewport.Children[0]);
 
             foreach (ModelVisual3D item in sphereVisual.Children)
