@@ -19,6 +19,16 @@ public class GeneratorTests
         "CREATE TABLE Doc (DocId int PRIMARY KEY, Body ntext)"
     };
 
+    static readonly string[] Staff =
+    {
+        "CREATE TABLE Country (Code nvarchar(3) PRIMARY KEY, Name nvarchar(50) NOT NULL)",
+        "CREATE TABLE Employee (EmployeeId int IDENTITY(1,1) PRIMARY KEY, ManagerId int REFERENCES Employee(EmployeeId), HomeCode nvarchar(3) NOT NULL REFERENCES Country(Code), WorkCode nvarchar(3) REFERENCES Country(Code), Name varchar(40) NOT NULL)",
+        "CREATE INDEX IX_Employee_Name ON Employee(Name)",
+        "CREATE TABLE Shelf (Aisle int, Bay int, Label nvarchar(10), PRIMARY KEY (Aisle, Bay))",
+        "CREATE TABLE Bin (BinId int IDENTITY(1,1) PRIMARY KEY, Aisle int NOT NULL, Bay int NOT NULL, FOREIGN KEY (Aisle, Bay) REFERENCES Shelf(Aisle, Bay))",
+        "CREATE TABLE [Order Line] (LineId int IDENTITY(1,1) PRIMARY KEY, [Unit Price] decimal(18,2) NOT NULL)"
+    };
+
     /// <summary>
     /// A new server folder holding the database name.db made from the statements.
     /// </summary>
@@ -63,10 +73,10 @@ public class GeneratorTests
         return Ui.Answer(Ui.Get<Button>(main, "btnGenerate").PerformClick).ToArray();
     }
 
-    static string Script(string table)
+    static string Script(string table, string[] ddl = null)
     {
         frmMain main;
-        string folder = NewServer("shop", Shop);
+        string folder = NewServer("shop", ddl ?? Shop);
         Generate(folder, out main);
         return File.ReadAllText(Path.Combine(folder, table + "(dbo).sql"));
     }
@@ -187,5 +197,61 @@ public class GeneratorTests
 
         Assert.Contains(" INNER JOIN [dbo].[Customer] ON  [dbo].[Customer].[CustomerId] = [dbo].[Orders].[CustomerId] ", orders);
         Assert.Contains(" LEFT  JOIN [dbo].[Region] ON  [dbo].[Region].[RegionId] = [dbo].[Orders].[RegionId] ", orders);
+    }
+
+    [Fact]
+    public void RegeneratingAfterAFailedRunWritesEachProcedureOnce()
+    {
+        string folder = NewServer("shop", Shop);
+        frmMain main = Connect(folder);
+        ShowTables(main);
+        Ui.Get<CheckBox>(main, "cbSellectAll").Checked = true;
+        Button generate = Ui.Get<Button>(main, "btnGenerate");
+        main.txtFolderPath.Text = Path.Combine(folder, "missing");
+        Ui.Answer(generate.PerformClick);
+        main.txtFolderPath.Text = folder;
+
+        Assert.Equal(new[] { "Stored Procedures Generated Successfully." }, Ui.Answer(generate.PerformClick));
+
+        string customer = File.ReadAllText(Path.Combine(folder, "Customer(dbo).sql"));
+        Assert.Single(customer.Split(new[] { "CREATE PROCEDURE [dbo].[CustomerSelectAll]" }, StringSplitOptions.None).Skip(1));
+    }
+
+    [Fact]
+    public void NamesWithSpacesAreBracketed()
+    {
+        string line = Script("Order Line", Staff);
+
+        Assert.Contains("THEN [dbo].[Order Line].[Unit Price] END DESC", line);
+        Assert.Contains(" FROM [dbo].[Order Line]", line);
+    }
+
+    [Fact]
+    public void KeyAndIndexParametersKeepTheirLength()
+    {
+        string employee = Script("Employee", Staff);
+
+        Assert.Contains("[dbo].[EmployeeSelectByHomeCode]\n\n@HomeCode nvarchar(3),\n", employee);
+        Assert.Contains("[dbo].[EmployeeSelectByName]\n\n@Name varchar(40) \n AS", employee);
+    }
+
+    [Fact]
+    public void TableJoinedTwiceIsAliasedAndCompositeKeyJoinsOnce()
+    {
+        string employee = Script("Employee", Staff);
+        string bin = Script("Bin", Staff);
+
+        Assert.Equal(6, Count(employee, "JOIN [dbo].[Employee] AS [Employee2] ON  [Employee2].[EmployeeId] = [dbo].[Employee].[ManagerId] "));
+        Assert.Equal(6, Count(employee, "JOIN [dbo].[Country] AS [Country1] ON  [Country1].[Code] = [dbo].[Employee].[HomeCode] "));
+        Assert.Equal(6, Count(employee, "JOIN [dbo].[Country] ON  [dbo].[Country].[Code] = [dbo].[Employee].[WorkCode] "));
+        Assert.Contains("\t[Employee2].[Name]\n FROM [dbo].[Employee]", employee);
+        Assert.Contains("THEN [Country1].[Name] END DESC", employee);
+        Assert.Equal(3, Count(bin, "INNER JOIN [dbo].[Shelf] ON  [dbo].[Shelf].[Aisle] = [dbo].[Bin].[Aisle]  AND [dbo].[Shelf].[Bay] = [dbo].[Bin].[Bay] "));
+        Assert.Equal(3, Count(bin, " JOIN "));
+    }
+
+    static int Count(string text, string part)
+    {
+        return text.Split(new[] { part }, StringSplitOptions.None).Length - 1;
     }
 }

@@ -42,7 +42,11 @@ namespace Generator
 
         }
 
-        public static string GetFields(Table table, string dbName)
+        /// <summary>
+        /// Each column is prefixed with the alias when one is given, else with the table's schema
+        /// and name.
+        /// </summary>
+        public static string GetFields(Table table, string dbName, string alias = null)
         {
             StringBuilder sb = new StringBuilder();
             ConnectionForm cf = new ConnectionForm();
@@ -53,7 +57,7 @@ namespace Generator
             {
                 sb.Append("\t");
                 string colName = Base.srv.Databases[dbName].Tables[table.Name, table.Schema].Columns[i].Name;       
-                sb.Append("[" + table.Schema + "].[" + table.Name + "].[" + colName+"]");
+                sb.Append((alias ?? "[" + table.Schema + "].[" + table.Name + "]") + ".[" + colName+"]");
                 // The separator is left out after the last column, so the result can go straight
                 // into a SELECT list. A table with no columns yields an empty string.
                 if (i != Base.srv.Databases[dbName].Tables[table.Name, table.Schema].Columns.Count - 1) sb.Append("," + '\n');
@@ -74,10 +78,11 @@ namespace Generator
         }
 
         /// <summary>
-        /// for queries use
+        /// for queries use; the alias, when given, stands for the table's schema and name
         /// </summary>
-        public static StringBuilder RowNumberBody(Table selectedTable, StringBuilder sb,string dbName)
+        public static StringBuilder RowNumberBody(Table selectedTable, StringBuilder sb,string dbName, string alias = null)
         {
+            string prefix = alias ?? "[" + selectedTable.Schema + "].[" + selectedTable.Name + "]";
             ConnectionForm frm = new ConnectionForm();
             for (int i = 0; i < Base.srv.Databases[dbName].Tables[selectedTable.Name, selectedTable.Schema].Columns.Count; i++)
             {
@@ -87,16 +92,14 @@ namespace Generator
                 // does not match, a branch yields NULL, so only the branch that matches takes part
                 // in the ordering.
                 sb.Append("CASE WHEN @OrderByExperssion='" + Base.srv.Databases[dbName].Tables[selectedTable.Name, selectedTable.Schema].Columns[i].Name
-                            + "' AND @OrderByDirection='D' THEN ["
-                            + selectedTable.Schema + "].[" + selectedTable.Name + "]."
+                            + "' AND @OrderByDirection='D' THEN " + prefix + ".["
                             + Base.srv.Databases[dbName].Tables[selectedTable.Name, selectedTable.Schema].Columns[i].Name
-                            + " END DESC ,");
+                            + "] END DESC ,");
 
                 sb.Append("CASE WHEN @OrderByExperssion='" + Base.srv.Databases[dbName].Tables[selectedTable.Name, selectedTable.Schema].Columns[i].Name
-                            + "' AND @OrderByDirection='A' THEN ["
-                            + selectedTable.Schema + "].[" + selectedTable.Name + "]."
+                            + "' AND @OrderByDirection='A' THEN " + prefix + ".["
                             + Base.srv.Databases[dbName].Tables[selectedTable.Name, selectedTable.Schema].Columns[i].Name
-                            + " END ");
+                            + "] END ");
 
                 // The comma after the last column is left out so the ORDER BY list closes cleanly;
                 // the caller appends the closing parenthesis.
@@ -104,6 +107,25 @@ namespace Generator
                 sb.Append('\n');
             }
             return sb;
+        }
+
+        /// <summary>
+        /// The alias for the table that a foreign key joins when that table is already in the
+        /// query, as the key's own table or joined by an earlier key; null when its name will do.
+        /// </summary>
+        public static string JoinAlias(ForeignKey foreignKey)
+        {
+            Table table = foreignKey.Parent;
+            bool taken = foreignKey.ReferencedTable == table.Name && foreignKey.ReferencedTableSchema == table.Schema;
+            int position = 0;
+            foreach (ForeignKey earlier in table.ForeignKeys)
+            {
+                if (earlier == foreignKey)
+                    break;
+                taken |= earlier.ReferencedTable == foreignKey.ReferencedTable && earlier.ReferencedTableSchema == foreignKey.ReferencedTableSchema;
+                position++;
+            }
+            return taken ? "[" + foreignKey.ReferencedTable + position + "]" : null;
         }
 
         public static string CreateMainHeader(Table SelectedTable, string spType)

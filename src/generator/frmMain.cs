@@ -13,13 +13,13 @@ namespace Generator
         #region paramters
 
         /// <summary>
-        /// Becomes true after the first fully successful generation and enables Execute from then
-        /// on.
+        /// True after a fully successful generation and false after a failed one; it enables
+        /// Execute.
         /// </summary>
         bool flag = false;
         /// <summary>
         /// One builder per procedure kind, reused for every table and emptied after each file is
-        /// written.
+        /// written or a table fails.
         /// </summary>
         StringBuilder sellectAll = new StringBuilder();
         StringBuilder getByFk = new StringBuilder();
@@ -34,9 +34,9 @@ namespace Generator
         private string SelectedDbName { get; set; }
         private Table SelectedTable { get; set; }
         /// <summary>
-        /// Schema and name joined with a dot, without brackets.
+        /// Schema and name, each in brackets, joined with a dot.
         /// </summary>
-        private string SelectedTableFullName { get { return SelectedTable.Schema + "." + SelectedTable.Name; } }
+        private string SelectedTableFullName { get { return "[" + SelectedTable.Schema + "].[" + SelectedTable.Name + "]"; } }
         private string spBody { get; set; }
         private string allSP { get; set; }
         /// <summary>
@@ -82,8 +82,7 @@ namespace Generator
                 Enabled = false;
                 CreateSP();
                 Enabled = true;
-                if (flag)
-                    btnExe.Enabled = true;
+                btnExe.Enabled = flag;
             }
             else
                 MessageBox.Show(" Please select a Table and Store Procedure Type ");
@@ -165,14 +164,21 @@ namespace Generator
                     }
                     MessageBox.Show("Stored Procedures Generated Successfully.");
                     // Set only after every checked table is written. It enables Execute in
-                    // btnGenerate_Click, and nothing here sets it back to false.
+                    // btnGenerate_Click; a failed run sets it back to false.
                     flag = true;
                     progressMain.ResetText();
                 }
                 catch (Exception ex)
                 {
                     // Any exception stops the loop. Files already written for earlier tables stay,
-                    // and flag is not set by this run.
+                    // Execute stays off, and the failed table's text is emptied from the builders.
+                    flag = false;
+                    sellectAll.Clear();
+                    getByFk.Clear();
+                    getByIndex.Clear();
+                    Insert.Clear();
+                    update.Clear();
+                    delete.Clear();
                     MessageBox.Show(ex.Message);
                 }
             }
@@ -223,7 +229,7 @@ namespace Generator
                         {
                             Table tbl = server.Databases[SelectedDbName].Tables[SelectedTable.ForeignKeys[s].ReferencedTable, SelectedTable.ForeignKeys[s].ReferencedTableSchema];
                             sellectAll.Append(",");
-                            Assistant.RowNumberBody(tbl, sellectAll, SelectedDbName);
+                            Assistant.RowNumberBody(tbl, sellectAll, SelectedDbName, Assistant.JoinAlias(SelectedTable.ForeignKeys[s]));
                         }
                     }
 
@@ -244,7 +250,7 @@ namespace Generator
                     {
                         sellectAll.Append(string.Concat(',', '\n'));
                         Table tbl = server.Databases[SelectedDbName].Tables[foreignKey.ReferencedTable, foreignKey.ReferencedTableSchema];
-                        sellectAll.Append(Assistant.GetFields(tbl, SelectedDbName));
+                        sellectAll.Append(Assistant.GetFields(tbl, SelectedDbName, Assistant.JoinAlias(foreignKey)));
                     }
                 }
 
@@ -255,6 +261,7 @@ namespace Generator
                     string RefereancedTableName = SelectedTable.ForeignKeys[i].ReferencedTable;
                     string RefereancedTableSchemaName = SelectedTable.ForeignKeys[i].ReferencedTableSchema; ;
                     string RefereancedKey = SelectedTable.ForeignKeys[i].ReferencedKey;
+                    string alias = Assistant.JoinAlias(SelectedTable.ForeignKeys[i]);
 
                     string Inner_Left = string.Empty;
                     string choise = string.Empty;
@@ -264,7 +271,8 @@ namespace Generator
                     {
                         // Only the index whose name equals the foreign key's ReferencedKey is
                         // used. Its indexed columns are paired by position with the foreign key
-                        // columns, so both lists must be in the same order.
+                        // columns, so both lists must be in the same order; the pairs after the
+                        // first are added to the same JOIN with AND.
                         if (indexes[iIndex].Name == RefereancedKey)
                         {
                             for (int ii = 0; ii < indexes[iIndex].IndexedColumns.Count; ii++)
@@ -276,14 +284,15 @@ namespace Generator
                                 // join. "LEFT " is padded to the width of "INNER".
                                 choise = SelectedTable.Columns[FKColumn].Nullable ? "LEFT " : "INNER";
 
-                                Inner_Left = Inner_Left + string.Format("\t\n {0} JOIN {1} ON  {2}.[{3}] = [{6}].[{4}].[{5}] ",
+                                Inner_Left = Inner_Left + string.Format(ii == 0 ? "\t\n {0} JOIN {1}{7} ON  {2}.[{3}] = [{6}].[{4}].[{5}] " : " AND {2}.[{3}] = [{6}].[{4}].[{5}] ",
                                                           choise,
                                                           indexes[iIndex].Parent,
-                                                          indexes[iIndex].Parent,
+                                                          alias ?? indexes[iIndex].Parent.ToString(),
                                                           indexes[iIndex].IndexedColumns[ii].Name,//Ref.Table Key name in ON...=
                                                           selectedTableName,//Table name which has FK
                                                           FKColumn,// Column name that FK (Relationship)
-                                                          RefereancedTableSchemaName);// Schema of the referenced table
+                                                          SelectedTable.Schema,// Schema of the table which has FK
+                                                          alias == null ? "" : " AS " + alias);
                             }
                         }
                     }
@@ -322,8 +331,8 @@ namespace Generator
                         {
                             param = SelectedTable.ForeignKeys[i].Columns[inp].Name;
                             string paramtype = SelectedTable.ForeignKeys[i].Columns[inp].Name;
-                            dataType = SelectedTable.Columns[paramtype].DataType.ToString();
-                            getByFk.AppendFormat("\n@{0} {1}", param, dataType);
+                            dataType = Assistant.CreateParameterString(SelectedTable.Columns[paramtype]);
+                            getByFk.AppendFormat("\n{0}", dataType);
                             if (inp != SelectedTable.ForeignKeys[i].Columns.Count - 1)
                                 getByFk.Append(",");
                         }
@@ -349,7 +358,7 @@ namespace Generator
                             {
                                 Table tbl = server.Databases[SelectedDbName].Tables[SelectedTable.ForeignKeys[inr].ReferencedTable, SelectedTable.ForeignKeys[inr].ReferencedTableSchema];
                                 getByFk.Append(",");
-                                Assistant.RowNumberBody(tbl, getByFk, SelectedDbName);
+                                Assistant.RowNumberBody(tbl, getByFk, SelectedDbName, Assistant.JoinAlias(SelectedTable.ForeignKeys[inr]));
                             }
                         }
 
@@ -365,7 +374,7 @@ namespace Generator
                                 getByFk.Append(string.Concat(',', '\n'));
 
                                 Table tbl = server.Databases[SelectedDbName].Tables[foreignKey.ReferencedTable, foreignKey.ReferencedTableSchema];
-                                getByFk.Append(Assistant.GetFields(tbl, SelectedDbName));
+                                getByFk.Append(Assistant.GetFields(tbl, SelectedDbName, Assistant.JoinAlias(foreignKey)));
                             }
                         }
                         getByFk.AppendFormat("\n FROM {0}\n ", SelectedTableFullName);
@@ -375,6 +384,7 @@ namespace Generator
                             string RefereancedTableName = SelectedTable.ForeignKeys[x].ReferencedTable;
                             string RefereancedTableSchemaName = SelectedTable.ForeignKeys[x].ReferencedTableSchema;
                             string RefereancedKey = SelectedTable.ForeignKeys[x].ReferencedKey;
+                            string alias = Assistant.JoinAlias(SelectedTable.ForeignKeys[x]);
 
                             string Inner_Left = string.Empty;
                             string choise = string.Empty;
@@ -390,18 +400,19 @@ namespace Generator
 
                                         choise = SelectedTable.Columns[FKColumn].Nullable ? "LEFT " : "INNER";
 
-                                        Inner_Left = Inner_Left + string.Format("\t\n {0} JOIN {1} ON  {2}.[{3}] = [{6}].[{4}].[{5}] ",
+                                        Inner_Left = Inner_Left + string.Format(ii == 0 ? "\t\n {0} JOIN {1}{7} ON  {2}.[{3}] = [{6}].[{4}].[{5}] " : " AND {2}.[{3}] = [{6}].[{4}].[{5}] ",
                                                                   choise,
                                                                   indexes[iIndex].Parent,
-                                                                  indexes[iIndex].Parent,
+                                                                  alias ?? indexes[iIndex].Parent.ToString(),
                                                                   indexes[iIndex].IndexedColumns[ii].Name,//Ref.Table Key name in ON...=
                                                                   SelectedTable.Name,//Table name which has FK
                                                                   FKColumn, // Column name that FK (Relationship)
-                                                                  RefereancedTableSchemaName); // Schema of the referenced table
+                                                                  SelectedTable.Schema, // Schema of the table which has FK
+                                                                  alias == null ? "" : " AS " + alias);
                                     }
                                     getByFk.Append(Inner_Left);
 
-                                    // A line break follows the joins of a multi-column key.
+                                    // A line break follows the join of a multi-column key.
                                     if (indexes[iIndex].IndexedColumns.Count - 1 > 0)
                                         getByFk.Append("  \n");
                                 }
@@ -451,8 +462,8 @@ namespace Generator
                         {
                             param = SelectedTable.Indexes[i].IndexedColumns[inp].Name;
                             string paramtype = SelectedTable.Indexes[i].IndexedColumns[inp].Name;
-                            dataType = SelectedTable.Columns[paramtype].DataType.ToString();
-                            getByIndex.AppendFormat("\n@{0} {1}", param, dataType);
+                            dataType = Assistant.CreateParameterString(SelectedTable.Columns[paramtype]);
+                            getByIndex.AppendFormat("\n{0}", dataType);
                             if (inp != SelectedTable.Indexes[i].IndexedColumns.Count - 1)
                                 getByIndex.Append(",");
                         }
@@ -469,7 +480,7 @@ namespace Generator
                                 getByIndex.Append(string.Concat(',', '\n'));
 
                                 Table tbl = server.Databases[SelectedDbName].Tables[foreignKey.ReferencedTable, foreignKey.ReferencedTableSchema];
-                                getByIndex.Append(Assistant.GetFields(tbl, SelectedDbName));
+                                getByIndex.Append(Assistant.GetFields(tbl, SelectedDbName, Assistant.JoinAlias(foreignKey)));
                             }
                         }
                         getByIndex.AppendFormat("\n FROM {0}\n ", SelectedTableFullName);
@@ -479,6 +490,7 @@ namespace Generator
                             string RefereancedTableName = SelectedTable.ForeignKeys[x].ReferencedTable;
                             string RefereancedTableSchemaName = SelectedTable.ForeignKeys[x].ReferencedTableSchema;
                             string RefereancedKey = SelectedTable.ForeignKeys[x].ReferencedKey;
+                            string alias = Assistant.JoinAlias(SelectedTable.ForeignKeys[x]);
 
                             string Inner_Left = string.Empty;
                             string choise = string.Empty;
@@ -494,14 +506,15 @@ namespace Generator
 
                                         choise = SelectedTable.Columns[FKColumn].Nullable ? "LEFT " : "INNER";
 
-                                        Inner_Left = Inner_Left + string.Format("\t\n {0} JOIN {1} ON  {2}.[{3}] = [{6}].[{4}].[{5}] ",
+                                        Inner_Left = Inner_Left + string.Format(ii == 0 ? "\t\n {0} JOIN {1}{7} ON  {2}.[{3}] = [{6}].[{4}].[{5}] " : " AND {2}.[{3}] = [{6}].[{4}].[{5}] ",
                                                                   choise,
                                                                   indexes[iIndex].Parent,
-                                                                  indexes[iIndex].Parent,
+                                                                  alias ?? indexes[iIndex].Parent.ToString(),
                                                                   indexes[iIndex].IndexedColumns[ii].Name,//Ref.Table Key name in ON...=
                                                                   SelectedTable.Name,//Table name which has FK
                                                                   FKColumn, // Column name that FK (Relationship)
-                                                                  RefereancedTableSchemaName); // Schema of the referenced table
+                                                                  SelectedTable.Schema, // Schema of the table which has FK
+                                                                  alias == null ? "" : " AS " + alias);
                                     }
                                     getByIndex.Append(Inner_Left);
 
@@ -553,8 +566,9 @@ namespace Generator
                 // When the last column is a timestamp it is skipped, but the parameter before it
                 // already got a trailing ",\n", so the last comma is removed. With columns Id
                 // (identity), Name, RowVer (timestamp), Name is written with a comma because its
-                // index 1 is below 2, and that comma is dropped here.
-                if (SelectedTable.Columns[SelectedTable.Columns.Count - 1].DataType.ToString().ToLower() == "timestamp")
+                // index 1 is below 2, and that comma is dropped here. With no parameter written,
+                // the last comma is the header's and stays.
+                if (SelectedTable.Columns[SelectedTable.Columns.Count - 1].DataType.ToString().ToLower() == "timestamp" && SelectedTable.Columns.Cast<Column>().Any(c => !c.Identity && c.DataType.ToString().ToLower() != "timestamp"))
                 {
                     Insert.Remove(Insert.ToString().LastIndexOf(','), 1);
                 }
@@ -621,9 +635,9 @@ namespace Generator
                     primaryKeyColumns.Add(SelectedTable.Columns[i]);
             if (cbUpdate.Checked && primaryKeyColumns.Count > 0)
             {
-                // An update is written only when at least one column is not part of the key;
-                // otherwise there is nothing to SET.
-                if (SelectedTable.Columns.Count > primaryKeyColumns.Count)
+                // An update is written only when at least one column is not part of the key and
+                // some column is neither identity nor timestamp; otherwise there is nothing to SET.
+                if (SelectedTable.Columns.Count > primaryKeyColumns.Count && SelectedTable.Columns.Cast<Column>().Any(c => !c.Identity && c.DataType.ToString().ToLower() != "timestamp"))
                 {
                     update.AppendFormat("USE {0}\n", cboDatabaseList.SelectedItem.ToString());
                     string spHeader = Assistant.CreateMainHeader(SelectedTable, "Update");
@@ -660,9 +674,8 @@ namespace Generator
                                 update.Append(",\n\t");
                         }
                     }
-                    // The isClmAll guard matters: if no SET item was written, the last comma in
-                    // the text belongs to the parameter list, and removing it would break the
-                    // header.
+                    // The isClmAll guard keeps the parameter list's last comma should no SET item
+                    // be written.
                     if (SelectedTable.Columns[SelectedTable.Columns.Count - 1].DataType.ToString().ToLower() == "timestamp" && isClmAll)
                     {
                         update.Remove(update.ToString().LastIndexOf(','), 1);
