@@ -203,9 +203,8 @@ public class GeneratorTests
     public void RegeneratingAfterAFailedRunWritesEachProcedureOnce()
     {
         string folder = NewServer("shop", Shop);
-        frmMain main = Connect(folder);
-        ShowTables(main);
-        Ui.Get<CheckBox>(main, "cbSellectAll").Checked = true;
+        frmMain main;
+        Generate(folder, out main);
         Button generate = Ui.Get<Button>(main, "btnGenerate");
         main.txtFolderPath.Text = Path.Combine(folder, "missing");
         Ui.Answer(generate.PerformClick);
@@ -213,8 +212,7 @@ public class GeneratorTests
 
         Assert.Equal(new[] { "Stored Procedures Generated Successfully." }, Ui.Answer(generate.PerformClick));
 
-        string customer = File.ReadAllText(Path.Combine(folder, "Customer(dbo).sql"));
-        Assert.Single(customer.Split(new[] { "CREATE PROCEDURE [dbo].[CustomerSelectAll]" }, StringSplitOptions.None).Skip(1));
+        Assert.Equal(1, Count(File.ReadAllText(Path.Combine(folder, "Customer(dbo).sql")), "CREATE PROCEDURE [dbo].[CustomerSelectAll]"));
     }
 
     [Fact]

@@ -315,7 +315,6 @@ namespace Generator
                     for (int i = 0; i < SelectedTable.ForeignKeys.Count; i++)
                     {
                         string spName = string.Empty;
-                        string param = string.Empty;
                         string dataType = string.Empty;
                         for (int j = 0; j < SelectedTable.ForeignKeys[i].Columns.Count; j++)
                         {
@@ -329,7 +328,6 @@ namespace Generator
                         getByFk.Append(spHeader);
                         for (int inp = 0; inp < SelectedTable.ForeignKeys[i].Columns.Count; inp++)
                         {
-                            param = SelectedTable.ForeignKeys[i].Columns[inp].Name;
                             string paramtype = SelectedTable.ForeignKeys[i].Columns[inp].Name;
                             dataType = Assistant.CreateParameterString(SelectedTable.Columns[paramtype]);
                             getByFk.AppendFormat("\n{0}", dataType);
@@ -446,7 +444,6 @@ namespace Generator
                     for (int i = 0; i < SelectedTable.Indexes.Count; i++)
                     {
                         string spName = string.Empty;
-                        string param = string.Empty;
                         string dataType = string.Empty;
                         for (int j = 0; j < SelectedTable.Indexes[i].IndexedColumns.Count; j++)
                         {
@@ -460,7 +457,6 @@ namespace Generator
                         getByIndex.Append(spHeader);
                         for (int inp = 0; inp < SelectedTable.Indexes[i].IndexedColumns.Count; inp++)
                         {
-                            param = SelectedTable.Indexes[i].IndexedColumns[inp].Name;
                             string paramtype = SelectedTable.Indexes[i].IndexedColumns[inp].Name;
                             dataType = Assistant.CreateParameterString(SelectedTable.Columns[paramtype]);
                             getByIndex.AppendFormat("\n{0}", dataType);
