@@ -68,7 +68,7 @@ public class GeneratorTests
     {
         main = Connect(folder);
         ShowTables(main);
-        Ui.Get<CheckBox>(main, "cbSellectAll").Checked = true;
+        Ui.Get<CheckBox>(main, "cbSelectAll").Checked = true;
         main.txtFolderPath.Text = folder;
         return Ui.Answer(Ui.Get<Button>(main, "btnGenerate").PerformClick).ToArray();
     }
@@ -100,7 +100,7 @@ public class GeneratorTests
         frmMain main = Connect(NewServer("shop", Shop));
         ShowTables(main);
         CheckedListBox tables = Ui.Get<CheckedListBox>(main, "clbTables");
-        CheckBox all = Ui.Get<CheckBox>(main, "cbSellectAll");
+        CheckBox all = Ui.Get<CheckBox>(main, "cbSelectAll");
 
         Assert.Equal(new[] { "Customer(dbo)", "Doc(dbo)", "Orders(dbo)", "Region(dbo)" }, tables.Items.Cast<string>());
         all.Checked = true;

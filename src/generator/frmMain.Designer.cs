@@ -31,8 +31,8 @@ namespace Generator
             this.progressMain = new System.Windows.Forms.ProgressBar();
             this.folderBrowser = new System.Windows.Forms.FolderBrowserDialog();
             this.clbTables = new System.Windows.Forms.CheckedListBox();
-            this.cbSellectAll = new System.Windows.Forms.CheckBox();
-            this.grbTabled = new System.Windows.Forms.GroupBox();
+            this.cbSelectAll = new System.Windows.Forms.CheckBox();
+            this.grbTables = new System.Windows.Forms.GroupBox();
             this.groupBox1 = new System.Windows.Forms.GroupBox();
             this.btnPath = new System.Windows.Forms.Button();
             this.lblAddress = new System.Windows.Forms.Label();
@@ -41,7 +41,7 @@ namespace Generator
             this.btnGenerate = new System.Windows.Forms.Button();
             this.pictureBox1 = new System.Windows.Forms.PictureBox();
             this.grbSPType.SuspendLayout();
-            this.grbTabled.SuspendLayout();
+            this.grbTables.SuspendLayout();
             this.groupBox1.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).BeginInit();
             this.SuspendLayout();
@@ -196,29 +196,29 @@ namespace Generator
             this.clbTables.Size = new System.Drawing.Size(340, 238);
             this.clbTables.TabIndex = 17;
             // 
-            // cbSellectAll
+            // cbSelectAll
             // 
-            this.cbSellectAll.AutoSize = true;
-            this.cbSellectAll.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(178)));
-            this.cbSellectAll.Location = new System.Drawing.Point(76, 22);
-            this.cbSellectAll.Name = "cbSellectAll";
-            this.cbSellectAll.Size = new System.Drawing.Size(119, 17);
-            this.cbSellectAll.TabIndex = 18;
-            this.cbSellectAll.Text = "Select / deselect All";
-            this.cbSellectAll.UseVisualStyleBackColor = true;
-            this.cbSellectAll.CheckedChanged += new System.EventHandler(this.cbSellectAll_CheckedChanged);
+            this.cbSelectAll.AutoSize = true;
+            this.cbSelectAll.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(178)));
+            this.cbSelectAll.Location = new System.Drawing.Point(76, 22);
+            this.cbSelectAll.Name = "cbSelectAll";
+            this.cbSelectAll.Size = new System.Drawing.Size(119, 17);
+            this.cbSelectAll.TabIndex = 18;
+            this.cbSelectAll.Text = "Select / deselect All";
+            this.cbSelectAll.UseVisualStyleBackColor = true;
+            this.cbSelectAll.CheckedChanged += new System.EventHandler(this.cbSelectAll_CheckedChanged);
             // 
-            // grbTabled
+            // grbTables
             // 
-            this.grbTabled.Controls.Add(this.clbTables);
-            this.grbTabled.Controls.Add(this.cbSellectAll);
-            this.grbTabled.Font = new System.Drawing.Font("Tahoma", 9.75F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(178)));
-            this.grbTabled.Location = new System.Drawing.Point(13, 74);
-            this.grbTabled.Name = "grbTabled";
-            this.grbTabled.Size = new System.Drawing.Size(498, 292);
-            this.grbTabled.TabIndex = 19;
-            this.grbTabled.TabStop = false;
-            this.grbTabled.Text = "Table Names   ";
+            this.grbTables.Controls.Add(this.clbTables);
+            this.grbTables.Controls.Add(this.cbSelectAll);
+            this.grbTables.Font = new System.Drawing.Font("Tahoma", 9.75F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(178)));
+            this.grbTables.Location = new System.Drawing.Point(13, 74);
+            this.grbTables.Name = "grbTables";
+            this.grbTables.Size = new System.Drawing.Size(498, 292);
+            this.grbTables.TabIndex = 19;
+            this.grbTables.TabStop = false;
+            this.grbTables.Text = "Table Names   ";
             // 
             // groupBox1
             // 
@@ -240,7 +240,7 @@ namespace Generator
             this.btnPath.TabIndex = 21;
             this.btnPath.Text = "Browse";
             this.btnPath.UseVisualStyleBackColor = true;
-            this.btnPath.Click += new System.EventHandler(this.btnPath_Click_1);
+            this.btnPath.Click += new System.EventHandler(this.btnPath_Click);
             // 
             // lblAddress
             // 
@@ -304,7 +304,7 @@ namespace Generator
             this.Controls.Add(this.btnExe);
             this.Controls.Add(this.btnGenerate);
             this.Controls.Add(this.groupBox1);
-            this.Controls.Add(this.grbTabled);
+            this.Controls.Add(this.grbTables);
             this.Controls.Add(this.progressMain);
             this.Controls.Add(this.grbSPType);
             this.Controls.Add(this.cboDatabaseList);
@@ -323,8 +323,8 @@ namespace Generator
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.frmMain_FormClosing);
             this.grbSPType.ResumeLayout(false);
             this.grbSPType.PerformLayout();
-            this.grbTabled.ResumeLayout(false);
-            this.grbTabled.PerformLayout();
+            this.grbTables.ResumeLayout(false);
+            this.grbTables.PerformLayout();
             this.groupBox1.ResumeLayout(false);
             this.groupBox1.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).EndInit();
@@ -348,8 +348,8 @@ namespace Generator
         private System.Windows.Forms.ProgressBar progressMain;
         private System.Windows.Forms.FolderBrowserDialog folderBrowser;
         private System.Windows.Forms.CheckedListBox clbTables;
-        private System.Windows.Forms.CheckBox cbSellectAll;
-        private System.Windows.Forms.GroupBox grbTabled;
+        private System.Windows.Forms.CheckBox cbSelectAll;
+        private System.Windows.Forms.GroupBox grbTables;
         private System.Windows.Forms.GroupBox groupBox1;
         private System.Windows.Forms.Button btnPath;
         private System.Windows.Forms.Label lblAddress;

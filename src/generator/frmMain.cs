@@ -21,7 +21,7 @@ namespace Generator
         /// One builder per procedure kind, reused for every table and emptied after each file is
         /// written or a table fails.
         /// </summary>
-        StringBuilder sellectAll = new StringBuilder();
+        StringBuilder selectAll = new StringBuilder();
         StringBuilder getByFk = new StringBuilder();
         StringBuilder getByIndex = new StringBuilder();
         StringBuilder Insert = new StringBuilder();
@@ -59,7 +59,7 @@ namespace Generator
             // throw.
             server = ((ConnectionForm)Owner).CurrentServer;
             // Select-all stays disabled until a table list is loaded.
-            cbSellectAll.Enabled = false;
+            cbSelectAll.Enabled = false;
             foreach (Database db in server.Databases)
             {
                 cboDatabaseList.Items.Add(db.Name);
@@ -131,7 +131,7 @@ namespace Generator
                         StreamWriter sw = new StreamWriter(text, false);
                         // The order of concatenation fixes the order of procedures in the file:
                         // select all, by foreign key, by index, insert, update, delete.
-                        spBody = sellectAll.ToString() + getByFk.ToString() + getByIndex.ToString() + Insert.ToString() + update.ToString() + delete.ToString();
+                        spBody = selectAll.ToString() + getByFk.ToString() + getByIndex.ToString() + Insert.ToString() + update.ToString() + delete.ToString();
                         spLength = spBody.Length;
                         // allSP is only ever appended to, so it holds every script generated since
                         // the form opened. btnExe_Click sends all of it.
@@ -142,9 +142,9 @@ namespace Generator
                         // Each builder is emptied after its file is written, so the next table
                         // starts from empty text. Setting Capacity to 0 after Length reaches 0
                         // also releases the grown buffer.
-                        int sl = sellectAll.Length;
-                        sellectAll.Remove(0, sl);
-                        sellectAll.Capacity = 0;
+                        int sl = selectAll.Length;
+                        selectAll.Remove(0, sl);
+                        selectAll.Capacity = 0;
                         int gsl = getByFk.Length;
                         getByFk.Remove(0, gsl);
                         getByFk.Capacity = 0;
@@ -173,7 +173,7 @@ namespace Generator
                     // Any exception stops the loop. Files already written for earlier tables stay,
                     // Execute stays off, and the failed table's text is emptied from the builders.
                     flag = false;
-                    sellectAll.Clear();
+                    selectAll.Clear();
                     getByFk.Clear();
                     getByIndex.Clear();
                     Insert.Clear();
@@ -190,37 +190,37 @@ namespace Generator
             {
                 // The USE line names the database shown in the combo box, so the script targets it
                 // when run from a file.
-                sellectAll.AppendFormat("USE {0}\n", cboDatabaseList.SelectedItem.ToString());
+                selectAll.AppendFormat("USE {0}\n", cboDatabaseList.SelectedItem.ToString());
                 string spHeader = Assistant.CreateHeader(SelectedTable, spType: "SelectAll");
-                sellectAll.AppendFormat("\n{0}\n", spHeader);
+                selectAll.AppendFormat("\n{0}\n", spHeader);
 
-                List<string> tabelColumnsTypeNames = new List<string>();
+                List<string> columnTypeNames = new List<string>();
                 // Type names are lowercased so the checks below match regardless of case.
-                for (int k = 0; k < SelectedTable.Columns.Count; k++) tabelColumnsTypeNames.Add(SelectedTable.Columns[k].DataType.ToString().ToLower());
+                for (int k = 0; k < SelectedTable.Columns.Count; k++) columnTypeNames.Add(SelectedTable.Columns[k].DataType.ToString().ToLower());
 
                 // These types cannot be used to order inside ROW_NUMBER(), so such tables get no
                 // paging parameters and no RowNumber column, only the plain field list.
-                if (tabelColumnsTypeNames.Contains("image") || tabelColumnsTypeNames.Contains("ntext") || tabelColumnsTypeNames.Contains("text") || tabelColumnsTypeNames.Contains("xml"))
+                if (columnTypeNames.Contains("image") || columnTypeNames.Contains("ntext") || columnTypeNames.Contains("text") || columnTypeNames.Contains("xml"))
                 {
-                    sellectAll.Append(@"/***  Invalid SQL Server data type , so can not use Row_Number()  ***/");
-                    sellectAll.Append(" \n AS\n");
-                    sellectAll.Append("\n SELECT\n");
+                    selectAll.Append(@"/***  Invalid SQL Server data type , so can not use Row_Number()  ***/");
+                    selectAll.Append(" \n AS\n");
+                    selectAll.Append("\n SELECT\n");
                 }
                 else
                 {
-                    sellectAll.Append("@OrderByExperssion varchar(max)=null,"
+                    selectAll.Append("@OrderByExperssion varchar(max)=null,"
                         + '\n' +
                         "@OrderByDirection char(1)='D'");
 
-                    sellectAll.Append(" \n AS\n");
+                    selectAll.Append(" \n AS\n");
                     // With no order argument the first column is used for ordering.
                     string initialOrderBy = SelectedTable.Columns[0].Name;
-                    sellectAll.Append("SET @OrderByDirection = COALESCE(@OrderByDirection,'D')\n");
-                    sellectAll.AppendFormat("SET @OrderByExperssion = COALESCE(@OrderByExperssion,'{0}')", initialOrderBy);
-                    sellectAll.Append("\nIF LEN(@OrderByDirection) > 1  SET @OrderByDirection = UPPER(LEFT(@OrderByDirection,1))");
-                    sellectAll.Append("\n \nSELECT\n");
-                    Assistant.RowNumberHeader(sellectAll);
-                    Assistant.RowNumberBody(SelectedTable, sellectAll, SelectedDbName);
+                    selectAll.Append("SET @OrderByDirection = COALESCE(@OrderByDirection,'D')\n");
+                    selectAll.AppendFormat("SET @OrderByExperssion = COALESCE(@OrderByExperssion,'{0}')", initialOrderBy);
+                    selectAll.Append("\nIF LEN(@OrderByDirection) > 1  SET @OrderByDirection = UPPER(LEFT(@OrderByDirection,1))");
+                    selectAll.Append("\n \nSELECT\n");
+                    Assistant.RowNumberHeader(selectAll);
+                    Assistant.RowNumberBody(SelectedTable, selectAll, SelectedDbName);
                     // Each referenced table's part is preceded by a comma, so the list built for
                     // ROW_NUMBER() stays comma-separated.
                     if (SelectedTable.ForeignKeys.Count > 0)
@@ -228,18 +228,18 @@ namespace Generator
                         for (int s = 0; s < SelectedTable.ForeignKeys.Count; s++)
                         {
                             Table tbl = server.Databases[SelectedDbName].Tables[SelectedTable.ForeignKeys[s].ReferencedTable, SelectedTable.ForeignKeys[s].ReferencedTableSchema];
-                            sellectAll.Append(",");
-                            Assistant.RowNumberBody(tbl, sellectAll, SelectedDbName, Assistant.JoinAlias(SelectedTable.ForeignKeys[s]));
+                            selectAll.Append(",");
+                            Assistant.RowNumberBody(tbl, selectAll, SelectedDbName, Assistant.JoinAlias(SelectedTable.ForeignKeys[s]));
                         }
                     }
 
                     // The closing parenthesis and the RowNumber alias end the expression built by
                     // the Assistant calls above.
-                    sellectAll.Append(")" + '\n' + "AS RowNumber ," + "\n");
+                    selectAll.Append(")" + '\n' + "AS RowNumber ," + "\n");
                 }
 
                 string fields = Assistant.GetFields(SelectedTable, SelectedDbName);
-                sellectAll.AppendFormat("\n\r{0}", fields);
+                selectAll.AppendFormat("\n\r{0}", fields);
 
                 string fk = string.Empty;
                 if (SelectedTable.ForeignKeys.Count > 0)
@@ -248,32 +248,32 @@ namespace Generator
                     // group preceded by a comma.
                     foreach (ForeignKey foreignKey in SelectedTable.ForeignKeys)
                     {
-                        sellectAll.Append(string.Concat(',', '\n'));
+                        selectAll.Append(string.Concat(',', '\n'));
                         Table tbl = server.Databases[SelectedDbName].Tables[foreignKey.ReferencedTable, foreignKey.ReferencedTableSchema];
-                        sellectAll.Append(Assistant.GetFields(tbl, SelectedDbName, Assistant.JoinAlias(foreignKey)));
+                        selectAll.Append(Assistant.GetFields(tbl, SelectedDbName, Assistant.JoinAlias(foreignKey)));
                     }
                 }
 
-                sellectAll.AppendFormat("\n FROM {0}", SelectedTableFullName);
+                selectAll.AppendFormat("\n FROM {0}", SelectedTableFullName);
 
                 for (int i = 0; i < SelectedTable.ForeignKeys.Count; i++)
                 {
-                    string RefereancedTableName = SelectedTable.ForeignKeys[i].ReferencedTable;
-                    string RefereancedTableSchemaName = SelectedTable.ForeignKeys[i].ReferencedTableSchema; ;
-                    string RefereancedKey = SelectedTable.ForeignKeys[i].ReferencedKey;
+                    string ReferencedTableName = SelectedTable.ForeignKeys[i].ReferencedTable;
+                    string ReferencedTableSchemaName = SelectedTable.ForeignKeys[i].ReferencedTableSchema;
+                    string ReferencedKey = SelectedTable.ForeignKeys[i].ReferencedKey;
                     string alias = Assistant.JoinAlias(SelectedTable.ForeignKeys[i]);
 
-                    string Inner_Left = string.Empty;
-                    string choise = string.Empty;
+                    string joinClause = string.Empty;
+                    string joinType = string.Empty;
 
-                    IndexCollection indexes = server.Databases[SelectedDbName].Tables[RefereancedTableName, RefereancedTableSchemaName].Indexes;
+                    IndexCollection indexes = server.Databases[SelectedDbName].Tables[ReferencedTableName, ReferencedTableSchemaName].Indexes;
                     for (int iIndex = 0; iIndex < indexes.Count; iIndex++)
                     {
                         // Only the index whose name equals the foreign key's ReferencedKey is
                         // used. Its indexed columns are paired by position with the foreign key
                         // columns, so both lists must be in the same order; the pairs after the
                         // first are added to the same JOIN with AND.
-                        if (indexes[iIndex].Name == RefereancedKey)
+                        if (indexes[iIndex].Name == ReferencedKey)
                         {
                             for (int ii = 0; ii < indexes[iIndex].IndexedColumns.Count; ii++)
                             {
@@ -282,10 +282,10 @@ namespace Generator
                                 // A nullable foreign key column gets a LEFT join, so rows whose
                                 // key is NULL still come back; a non-nullable one gets an INNER
                                 // join. "LEFT " is padded to the width of "INNER".
-                                choise = SelectedTable.Columns[FKColumn].Nullable ? "LEFT " : "INNER";
+                                joinType = SelectedTable.Columns[FKColumn].Nullable ? "LEFT " : "INNER";
 
-                                Inner_Left = Inner_Left + string.Format(ii == 0 ? "\t\n {0} JOIN {1}{7} ON  {2}.[{3}] = [{6}].[{4}].[{5}] " : " AND {2}.[{3}] = [{6}].[{4}].[{5}] ",
-                                                          choise,
+                                joinClause = joinClause + string.Format(ii == 0 ? "\t\n {0} JOIN {1}{7} ON  {2}.[{3}] = [{6}].[{4}].[{5}] " : " AND {2}.[{3}] = [{6}].[{4}].[{5}] ",
+                                                          joinType,
                                                           indexes[iIndex].Parent,
                                                           alias ?? indexes[iIndex].Parent.ToString(),
                                                           indexes[iIndex].IndexedColumns[ii].Name,//Ref.Table Key name in ON...=
@@ -296,11 +296,11 @@ namespace Generator
                             }
                         }
                     }
-                    sellectAll.Append(Inner_Left);
+                    selectAll.Append(joinClause);
                 }
-                sellectAll.Append("\n GO \n");//used for  slq server
-                sellectAll.Append("/**********************************************************************************/");
-                sellectAll.Append("\n\n");
+                selectAll.Append("\n GO \n");//used for  slq server
+                selectAll.Append("/**********************************************************************************/");
+                selectAll.Append("\n\n");
             }
         }
 
@@ -379,27 +379,27 @@ namespace Generator
 
                         for (int x = 0; x < SelectedTable.ForeignKeys.Count; x++)
                         {
-                            string RefereancedTableName = SelectedTable.ForeignKeys[x].ReferencedTable;
-                            string RefereancedTableSchemaName = SelectedTable.ForeignKeys[x].ReferencedTableSchema;
-                            string RefereancedKey = SelectedTable.ForeignKeys[x].ReferencedKey;
+                            string ReferencedTableName = SelectedTable.ForeignKeys[x].ReferencedTable;
+                            string ReferencedTableSchemaName = SelectedTable.ForeignKeys[x].ReferencedTableSchema;
+                            string ReferencedKey = SelectedTable.ForeignKeys[x].ReferencedKey;
                             string alias = Assistant.JoinAlias(SelectedTable.ForeignKeys[x]);
 
-                            string Inner_Left = string.Empty;
-                            string choise = string.Empty;
+                            string joinClause = string.Empty;
+                            string joinType = string.Empty;
 
-                            IndexCollection indexes = server.Databases[SelectedDbName].Tables[RefereancedTableName, RefereancedTableSchemaName].Indexes;
+                            IndexCollection indexes = server.Databases[SelectedDbName].Tables[ReferencedTableName, ReferencedTableSchemaName].Indexes;
                             for (int iIndex = 0; iIndex < indexes.Count; iIndex++)
                             {
-                                if (indexes[iIndex].Name == RefereancedKey)
+                                if (indexes[iIndex].Name == ReferencedKey)
                                 {
                                     for (int ii = 0; ii < indexes[iIndex].IndexedColumns.Count; ii++)
                                     {
                                         string FKColumn = SelectedTable.ForeignKeys[x].Columns[ii].Name;
 
-                                        choise = SelectedTable.Columns[FKColumn].Nullable ? "LEFT " : "INNER";
+                                        joinType = SelectedTable.Columns[FKColumn].Nullable ? "LEFT " : "INNER";
 
-                                        Inner_Left = Inner_Left + string.Format(ii == 0 ? "\t\n {0} JOIN {1}{7} ON  {2}.[{3}] = [{6}].[{4}].[{5}] " : " AND {2}.[{3}] = [{6}].[{4}].[{5}] ",
-                                                                  choise,
+                                        joinClause = joinClause + string.Format(ii == 0 ? "\t\n {0} JOIN {1}{7} ON  {2}.[{3}] = [{6}].[{4}].[{5}] " : " AND {2}.[{3}] = [{6}].[{4}].[{5}] ",
+                                                                  joinType,
                                                                   indexes[iIndex].Parent,
                                                                   alias ?? indexes[iIndex].Parent.ToString(),
                                                                   indexes[iIndex].IndexedColumns[ii].Name,//Ref.Table Key name in ON...=
@@ -408,7 +408,7 @@ namespace Generator
                                                                   SelectedTable.Schema, // Schema of the table which has FK
                                                                   alias == null ? "" : " AS " + alias);
                                     }
-                                    getByFk.Append(Inner_Left);
+                                    getByFk.Append(joinClause);
 
                                     // A line break follows the join of a multi-column key.
                                     if (indexes[iIndex].IndexedColumns.Count - 1 > 0)
@@ -483,27 +483,27 @@ namespace Generator
 
                         for (int x = 0; x < SelectedTable.ForeignKeys.Count; x++)
                         {
-                            string RefereancedTableName = SelectedTable.ForeignKeys[x].ReferencedTable;
-                            string RefereancedTableSchemaName = SelectedTable.ForeignKeys[x].ReferencedTableSchema;
-                            string RefereancedKey = SelectedTable.ForeignKeys[x].ReferencedKey;
+                            string ReferencedTableName = SelectedTable.ForeignKeys[x].ReferencedTable;
+                            string ReferencedTableSchemaName = SelectedTable.ForeignKeys[x].ReferencedTableSchema;
+                            string ReferencedKey = SelectedTable.ForeignKeys[x].ReferencedKey;
                             string alias = Assistant.JoinAlias(SelectedTable.ForeignKeys[x]);
 
-                            string Inner_Left = string.Empty;
-                            string choise = string.Empty;
+                            string joinClause = string.Empty;
+                            string joinType = string.Empty;
 
-                            IndexCollection indexes = server.Databases[SelectedDbName].Tables[RefereancedTableName, RefereancedTableSchemaName].Indexes;
+                            IndexCollection indexes = server.Databases[SelectedDbName].Tables[ReferencedTableName, ReferencedTableSchemaName].Indexes;
                             for (int iIndex = 0; iIndex < indexes.Count; iIndex++)
                             {
-                                if (indexes[iIndex].Name == RefereancedKey)
+                                if (indexes[iIndex].Name == ReferencedKey)
                                 {
                                     for (int ii = 0; ii < indexes[iIndex].IndexedColumns.Count; ii++)
                                     {
                                         string FKColumn = SelectedTable.ForeignKeys[x].Columns[ii].Name;
 
-                                        choise = SelectedTable.Columns[FKColumn].Nullable ? "LEFT " : "INNER";
+                                        joinType = SelectedTable.Columns[FKColumn].Nullable ? "LEFT " : "INNER";
 
-                                        Inner_Left = Inner_Left + string.Format(ii == 0 ? "\t\n {0} JOIN {1}{7} ON  {2}.[{3}] = [{6}].[{4}].[{5}] " : " AND {2}.[{3}] = [{6}].[{4}].[{5}] ",
-                                                                  choise,
+                                        joinClause = joinClause + string.Format(ii == 0 ? "\t\n {0} JOIN {1}{7} ON  {2}.[{3}] = [{6}].[{4}].[{5}] " : " AND {2}.[{3}] = [{6}].[{4}].[{5}] ",
+                                                                  joinType,
                                                                   indexes[iIndex].Parent,
                                                                   alias ?? indexes[iIndex].Parent.ToString(),
                                                                   indexes[iIndex].IndexedColumns[ii].Name,//Ref.Table Key name in ON...=
@@ -512,7 +512,7 @@ namespace Generator
                                                                   SelectedTable.Schema, // Schema of the table which has FK
                                                                   alias == null ? "" : " AS " + alias);
                                     }
-                                    getByIndex.Append(Inner_Left);
+                                    getByIndex.Append(joinClause);
 
                                     if (indexes[iIndex].IndexedColumns.Count - 1 > 0)
                                         getByIndex.Append("  \n");
@@ -729,7 +729,7 @@ namespace Generator
             if (!string.IsNullOrEmpty(cboDatabaseList.Text))
             {
                 clbTables.Items.Clear();
-                cbSellectAll.Enabled = true;
+                cbSelectAll.Enabled = true;
                 // Labels take the form "Name(Schema)"; CreateSP parses this exact format back.
                 // Tables come from SelectedDbName, which is set when the combo selection changes.
                 for (int i = 0; i < server.Databases[SelectedDbName].Tables.Count; i++)
@@ -745,8 +745,8 @@ namespace Generator
         /// </summary>
         private void cboDatabaseList_SelectedIndexChanged(object sender, EventArgs e)
         {
-            cbSellectAll.Checked = false;
-            cbSellectAll.Enabled = false;
+            cbSelectAll.Checked = false;
+            cbSelectAll.Enabled = false;
             btnExe.Enabled = false;
             SelectedDbName = cboDatabaseList.SelectedItem.ToString();
         }
@@ -774,9 +774,9 @@ namespace Generator
             }
         }
 
-        private void cbSellectAll_CheckedChanged(object sender, EventArgs e)
+        private void cbSelectAll_CheckedChanged(object sender, EventArgs e)
         {
-            if (cbSellectAll.Checked)
+            if (cbSelectAll.Checked)
             {
                 for (int i = 0; i < clbTables.Items.Count; i++)
                 {
@@ -798,7 +798,7 @@ namespace Generator
             Application.Exit();
         }
 
-        private void btnPath_Click_1(object sender, EventArgs e)
+        private void btnPath_Click(object sender, EventArgs e)
         {
             // The dialog result is not checked, so after cancelling, the path box takes whatever
             // SelectedPath already holds.
