@@ -49,7 +49,6 @@ namespace Generator
         public static string GetFields(Table table, string dbName, string alias = null)
         {
             StringBuilder sb = new StringBuilder();
-            ConnectionForm cf = new ConnectionForm();
             int i;
             // Columns are read from the live server catalogue through Base.srv rather than from
             // the table argument, so dbName has to name the database that holds the table.
@@ -60,7 +59,7 @@ namespace Generator
                 sb.Append((alias ?? "[" + table.Schema + "].[" + table.Name + "]") + ".[" + colName+"]");
                 // The separator is left out after the last column, so the result can go straight
                 // into a SELECT list. A table with no columns yields an empty string.
-                if (i != Base.srv.Databases[dbName].Tables[table.Name, table.Schema].Columns.Count - 1) sb.Append("," + '\n');
+                if (i != Base.srv.Databases[dbName].Tables[table.Name, table.Schema].Columns.Count - 1) sb.Append(",\n");
             }
 
             return sb.ToString();
@@ -73,7 +72,7 @@ namespace Generator
         {
             // This opens the OVER clause and leaves it unclosed; RowNumberBody is expected to
             // append the column cases next.
-            sb.Append("ROW_NUMBER()OVER(ORDER BY " + '\n');
+            sb.Append("ROW_NUMBER()OVER(ORDER BY \n");
             return sb;
         }
 
@@ -83,7 +82,6 @@ namespace Generator
         public static StringBuilder RowNumberBody(Table selectedTable, StringBuilder sb,string dbName, string alias = null)
         {
             string prefix = alias ?? "[" + selectedTable.Schema + "].[" + selectedTable.Name + "]";
-            ConnectionForm frm = new ConnectionForm();
             for (int i = 0; i < Base.srv.Databases[dbName].Tables[selectedTable.Name, selectedTable.Schema].Columns.Count; i++)
             {
                 sb.Append("\t");
