@@ -10,13 +10,13 @@ namespace Generator
 {
     public partial class frmMain : Form
     {
-        #region paramters
+        #region fields
 
         /// <summary>
         /// True after a fully successful generation and false after a failed one; it enables
         /// Execute.
         /// </summary>
-        bool flag = false;
+        bool generated = false;
         /// <summary>
         /// One builder per procedure kind, reused for every table and emptied after each file is
         /// written or a table fails.
@@ -28,8 +28,6 @@ namespace Generator
         StringBuilder update = new StringBuilder();
         StringBuilder delete = new StringBuilder();
 
-        private string Join { get; set; }
-        private string RefrencedSelectedTable { get; set; }
         public Server server { get; set; }
         private string SelectedDbName { get; set; }
         private Table SelectedTable { get; set; }
@@ -82,7 +80,7 @@ namespace Generator
                 Enabled = false;
                 CreateSP();
                 Enabled = true;
-                btnExe.Enabled = flag;
+                btnExe.Enabled = generated;
             }
             else
                 MessageBox.Show(" Please select a Table and Store Procedure Type ");
@@ -102,15 +100,15 @@ namespace Generator
                     for (int i = 0; i < clbTables.CheckedItems.Count; i++)
                     {
                         //Extract Table Name and Schema Name
-                        string itemSName = clbTables.CheckedItems[i].ToString();
+                        string itemName = clbTables.CheckedItems[i].ToString();
                         // Splits the "Name(Schema)" label built in btnRefresh_Click. LastIndexOf
                         // keeps a '(' inside the table name in the table part. For "Orders(dbo)",
                         // lIndexBracket is 6 and rIndexBracket is 10, which gives schema "dbo" and
                         // table "Orders".
-                        int lIndexBracket = itemSName.LastIndexOf('(');
-                        int rIndexBracket = itemSName.LastIndexOf(')');
-                        string schemaName = itemSName.Substring(lIndexBracket + 1, rIndexBracket - lIndexBracket - 1);
-                        string tableName = itemSName.Substring(0, lIndexBracket);
+                        int lIndexBracket = itemName.LastIndexOf('(');
+                        int rIndexBracket = itemName.LastIndexOf(')');
+                        string schemaName = itemName.Substring(lIndexBracket + 1, rIndexBracket - lIndexBracket - 1);
+                        string tableName = itemName.Substring(0, lIndexBracket);
 
                         //To get the fields of SelectedTable
                         SelectedTable = server.Databases[SelectedDbName].Tables[tableName, schemaName];
@@ -119,7 +117,7 @@ namespace Generator
 
 
                         //Write all the Procedures together in one file
-                        string text = string.Format("{0}\\{1}{2}", path, itemSName, ".sql");
+                        string fileName = string.Format("{0}\\{1}{2}", path, itemName, ".sql");
 
                         spSelectAll(tableName);
                         spGetByFK();
@@ -128,7 +126,7 @@ namespace Generator
                         spUpdate();
                         spDelete();
 
-                        StreamWriter sw = new StreamWriter(text, false);
+                        StreamWriter sw = new StreamWriter(fileName, false);
                         // The order of concatenation fixes the order of procedures in the file:
                         // select all, by foreign key, by index, insert, update, delete.
                         spBody = selectAll.ToString() + getByFk.ToString() + getByIndex.ToString() + Insert.ToString() + update.ToString() + delete.ToString();
@@ -142,37 +140,31 @@ namespace Generator
                         // Each builder is emptied after its file is written, so the next table
                         // starts from empty text. Setting Capacity to 0 after Length reaches 0
                         // also releases the grown buffer.
-                        int sl = selectAll.Length;
-                        selectAll.Remove(0, sl);
+                        selectAll.Remove(0, selectAll.Length);
                         selectAll.Capacity = 0;
-                        int gsl = getByFk.Length;
-                        getByFk.Remove(0, gsl);
+                        getByFk.Remove(0, getByFk.Length);
                         getByFk.Capacity = 0;
-                        int gbl = getByIndex.Length;
-                        getByIndex.Remove(0, gbl);
+                        getByIndex.Remove(0, getByIndex.Length);
                         getByIndex.Capacity = 0;
-                        int il = Insert.Length;
-                        Insert.Remove(0, il);
+                        Insert.Remove(0, Insert.Length);
                         Insert.Capacity = 0;
-                        int ul = update.Length;
-                        update.Remove(0, ul);
+                        update.Remove(0, update.Length);
                         update.Capacity = 0;
-                        int dl = delete.Length;
-                        delete.Remove(0, dl);
+                        delete.Remove(0, delete.Length);
                         delete.Capacity = 0;
                         progressMain.PerformStep();
                     }
                     MessageBox.Show("Stored Procedures Generated Successfully.");
                     // Set only after every checked table is written. It enables Execute in
                     // btnGenerate_Click; a failed run sets it back to false.
-                    flag = true;
+                    generated = true;
                     progressMain.ResetText();
                 }
                 catch (Exception ex)
                 {
                     // Any exception stops the loop. Files already written for earlier tables stay,
                     // Execute stays off, and the failed table's text is emptied from the builders.
-                    flag = false;
+                    generated = false;
                     selectAll.Clear();
                     getByFk.Clear();
                     getByIndex.Clear();
@@ -208,9 +200,7 @@ namespace Generator
                 }
                 else
                 {
-                    selectAll.Append("@OrderByExperssion varchar(max)=null,"
-                        + '\n' +
-                        "@OrderByDirection char(1)='D'");
+                    selectAll.Append("@OrderByExperssion varchar(max)=null,\n@OrderByDirection char(1)='D'");
 
                     selectAll.Append(" \n AS\n");
                     // With no order argument the first column is used for ordering.
@@ -235,20 +225,19 @@ namespace Generator
 
                     // The closing parenthesis and the RowNumber alias end the expression built by
                     // the Assistant calls above.
-                    selectAll.Append(")" + '\n' + "AS RowNumber ," + "\n");
+                    selectAll.Append(")\nAS RowNumber ,\n");
                 }
 
                 string fields = Assistant.GetFields(SelectedTable, SelectedDbName);
                 selectAll.AppendFormat("\n\r{0}", fields);
 
-                string fk = string.Empty;
                 if (SelectedTable.ForeignKeys.Count > 0)
                 {
                     // The fields of every referenced table follow the table's own fields, each
                     // group preceded by a comma.
                     foreach (ForeignKey foreignKey in SelectedTable.ForeignKeys)
                     {
-                        selectAll.Append(string.Concat(',', '\n'));
+                        selectAll.Append(",\n");
                         Table tbl = server.Databases[SelectedDbName].Tables[foreignKey.ReferencedTable, foreignKey.ReferencedTableSchema];
                         selectAll.Append(Assistant.GetFields(tbl, SelectedDbName, Assistant.JoinAlias(foreignKey)));
                     }
@@ -315,12 +304,12 @@ namespace Generator
                     for (int i = 0; i < SelectedTable.ForeignKeys.Count; i++)
                     {
                         string spName = string.Empty;
-                        string dataType = string.Empty;
+                        string parameter = string.Empty;
                         for (int j = 0; j < SelectedTable.ForeignKeys[i].Columns.Count; j++)
                         {
                             // The procedure suffix joins the key columns with "And". For
                             // CustomerId and RegionId it gives "SelectByCustomerIdAndRegionId".
-                            spName += SelectedTable.ForeignKeys[i].Columns[j].Name.ToString();
+                            spName += SelectedTable.ForeignKeys[i].Columns[j].Name;
                             if (j != SelectedTable.ForeignKeys[i].Columns.Count - 1)
                                 spName += "And";
                         }
@@ -328,16 +317,16 @@ namespace Generator
                         getByFk.Append(spHeader);
                         for (int inp = 0; inp < SelectedTable.ForeignKeys[i].Columns.Count; inp++)
                         {
-                            string paramtype = SelectedTable.ForeignKeys[i].Columns[inp].Name;
-                            dataType = Assistant.CreateParameterString(SelectedTable.Columns[paramtype]);
-                            getByFk.AppendFormat("\n{0}", dataType);
+                            string columnName = SelectedTable.ForeignKeys[i].Columns[inp].Name;
+                            parameter = Assistant.CreateParameterString(SelectedTable.Columns[columnName]);
+                            getByFk.AppendFormat("\n{0}", parameter);
                             if (inp != SelectedTable.ForeignKeys[i].Columns.Count - 1)
                                 getByFk.Append(",");
                         }
                         // This comma separates the last key parameter from the two paging
                         // parameters that follow.
                         getByFk.Append(",\n");
-                        getByFk.Append("@OrderByExperssion varchar(max)=null," + '\n' + "@OrderByDirection char(1)='D'");
+                        getByFk.Append("@OrderByExperssion varchar(max)=null,\n@OrderByDirection char(1)='D'");
                         getByFk.Append(" \n AS\n");
                         // The default sort column is the table's second column, so this needs at
                         // least two columns. With one, the indexer throws and the catch in
@@ -360,16 +349,15 @@ namespace Generator
                             }
                         }
 
-                        getByFk.Append(")" + '\n' + "AS RowNumber ," + "\n");
+                        getByFk.Append(")\nAS RowNumber ,\n");
                         string fields = Assistant.GetFields(SelectedTable, SelectedDbName);
                         getByFk.AppendFormat("\n\r{0}", fields);
 
-                        string fk = string.Empty;
                         if (SelectedTable.ForeignKeys.Count > 0)
                         {
                             foreach (ForeignKey foreignKey in SelectedTable.ForeignKeys)
                             {
-                                getByFk.Append(string.Concat(',', '\n'));
+                                getByFk.Append(",\n");
 
                                 Table tbl = server.Databases[SelectedDbName].Tables[foreignKey.ReferencedTable, foreignKey.ReferencedTableSchema];
                                 getByFk.Append(Assistant.GetFields(tbl, SelectedDbName, Assistant.JoinAlias(foreignKey)));
@@ -444,12 +432,12 @@ namespace Generator
                     for (int i = 0; i < SelectedTable.Indexes.Count; i++)
                     {
                         string spName = string.Empty;
-                        string dataType = string.Empty;
+                        string parameter = string.Empty;
                         for (int j = 0; j < SelectedTable.Indexes[i].IndexedColumns.Count; j++)
                         {
                             // One procedure is written per index, named after its columns in the
                             // same way as the foreign key procedures.
-                            spName += SelectedTable.Indexes[i].IndexedColumns[j].Name.ToString();
+                            spName += SelectedTable.Indexes[i].IndexedColumns[j].Name;
                             if (j != SelectedTable.Indexes[i].IndexedColumns.Count - 1)
                                 spName += "And";
                         }
@@ -457,9 +445,9 @@ namespace Generator
                         getByIndex.Append(spHeader);
                         for (int inp = 0; inp < SelectedTable.Indexes[i].IndexedColumns.Count; inp++)
                         {
-                            string paramtype = SelectedTable.Indexes[i].IndexedColumns[inp].Name;
-                            dataType = Assistant.CreateParameterString(SelectedTable.Columns[paramtype]);
-                            getByIndex.AppendFormat("\n{0}", dataType);
+                            string columnName = SelectedTable.Indexes[i].IndexedColumns[inp].Name;
+                            parameter = Assistant.CreateParameterString(SelectedTable.Columns[columnName]);
+                            getByIndex.AppendFormat("\n{0}", parameter);
                             if (inp != SelectedTable.Indexes[i].IndexedColumns.Count - 1)
                                 getByIndex.Append(",");
                         }
@@ -468,12 +456,11 @@ namespace Generator
                         string fields = Assistant.GetFields(SelectedTable, SelectedDbName);
                         getByIndex.AppendFormat("\n\r{0}", fields);
 
-                        string fk = string.Empty;
                         if (SelectedTable.ForeignKeys.Count > 0)
                         {
                             foreach (ForeignKey foreignKey in SelectedTable.ForeignKeys)
                             {
-                                getByIndex.Append(string.Concat(',', '\n'));
+                                getByIndex.Append(",\n");
 
                                 Table tbl = server.Databases[SelectedDbName].Tables[foreignKey.ReferencedTable, foreignKey.ReferencedTableSchema];
                                 getByIndex.Append(Assistant.GetFields(tbl, SelectedDbName, Assistant.JoinAlias(foreignKey)));
@@ -537,8 +524,8 @@ namespace Generator
         private void spInsert()
         {
             int pk = 0;
-            for (int nec = 0; nec < SelectedTable.Columns.Count; nec++)
-                if (SelectedTable.Columns[nec].InPrimaryKey)
+            for (int i = 0; i < SelectedTable.Columns.Count; i++)
+                if (SelectedTable.Columns[i].InPrimaryKey)
                     pk++;
             // Insert is written only for tables with a primary key. pk counts key columns, so pk
             // == 1 below means a single-column key.
@@ -638,7 +625,6 @@ namespace Generator
                     update.AppendFormat("USE {0}\n", cboDatabaseList.SelectedItem.ToString());
                     string spHeader = Assistant.CreateMainHeader(SelectedTable, "Update");
                     update.Append(spHeader);
-                    int htimestamp = 0;
                     for (int i = 0; i < SelectedTable.Columns.Count; i++)
                     {
                         // Identity columns stay in the update parameters because they may be key
@@ -657,22 +643,22 @@ namespace Generator
                     update.AppendFormat("\n AS \n UPDATE [{0}].[{1}] \n", SelectedTable.Schema, SelectedTable.Name);
                     update.Append("\n SET \n");
                     update.Append("\n\t");
-                    bool isClmAll = false;
+                    bool setColumnWritten = false;
                     for (int i = 0; i < SelectedTable.Columns.Count; i++)
                     {
                         // The SET list skips identity and timestamp columns, since neither can be
                         // assigned.
                         if (SelectedTable.Columns[i].DataType.ToString().ToLower() != "timestamp" && !SelectedTable.Columns[i].Identity)
                         {
-                            isClmAll = true;
+                            setColumnWritten = true;
                             update.AppendFormat("[{3}].[{0}].[{1}] = @{2}", SelectedTable.Name, SelectedTable.Columns[i].Name, SelectedTable.Columns[i].Name, SelectedTable.Schema);
                             if (i < SelectedTable.Columns.Count - 1)
                                 update.Append(",\n\t");
                         }
                     }
-                    // The isClmAll guard keeps the parameter list's last comma should no SET item
-                    // be written.
-                    if (SelectedTable.Columns[SelectedTable.Columns.Count - 1].DataType.ToString().ToLower() == "timestamp" && isClmAll)
+                    // The setColumnWritten guard keeps the parameter list's last comma should no SET
+                    // item be written.
+                    if (SelectedTable.Columns[SelectedTable.Columns.Count - 1].DataType.ToString().ToLower() == "timestamp" && setColumnWritten)
                     {
                         update.Remove(update.ToString().LastIndexOf(','), 1);
                     }
@@ -733,7 +719,7 @@ namespace Generator
                 // Labels take the form "Name(Schema)"; CreateSP parses this exact format back.
                 // Tables come from SelectedDbName, which is set when the combo selection changes.
                 for (int i = 0; i < server.Databases[SelectedDbName].Tables.Count; i++)
-                    clbTables.Items.Add(server.Databases[SelectedDbName].Tables[i].Name.ToString() + "(" + server.Databases[SelectedDbName].Tables[i].Schema.ToString() + ")");
+                    clbTables.Items.Add(server.Databases[SelectedDbName].Tables[i].Name + "(" + server.Databases[SelectedDbName].Tables[i].Schema + ")");
             }
             else
                 MessageBox.Show("please select one database");
@@ -759,9 +745,8 @@ namespace Generator
                 // is set.
                 if (allSP.Length > 0)
                 {
-                    string queryString = allSP;
                     // Runs the whole accumulated text in the selected database as one call.
-                    server.Databases[SelectedDbName].ExecuteNonQuery(queryString);
+                    server.Databases[SelectedDbName].ExecuteNonQuery(allSP);
                     MessageBox.Show("All stored procedure execute in SQL");
                 }
                 // Reached only on success. After an error the button stays enabled so execution
