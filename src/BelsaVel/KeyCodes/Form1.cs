@@ -522,13 +522,13 @@ namespace BelsaVel.KeyCodes
         /// </summary>
         private string LicenseInfo(KeyGen kg, string stype)
         {
-            System.Text.StringBuilder a = new System.Text.StringBuilder();
-            a.Append("LICENSE DETAILS\r\n");
-            a.Append("This key must be installed by: ");
+            System.Text.StringBuilder sb = new System.Text.StringBuilder();
+            sb.Append("LICENSE DETAILS\r\n");
+            sb.Append("This key must be installed by: ");
             // InstallableUntil is separate from Expires. It is the install-by date the NEW email
             // tells the customer to meet.
-            a.Append(kg.InstallableUntil.ToString());
-            a.Append("\r\n");
+            sb.Append(kg.InstallableUntil.ToString());
+            sb.Append("\r\n");
             // An Expires on today's date is treated as no expiry, so no expiry block is written.
             // One side effect is that an expiry the user really picks for today also prints no
             // expiry text. Any other date, past or future, prints it.
@@ -538,65 +538,65 @@ namespace BelsaVel.KeyCodes
                 // the pending-payment wording.
                 if (stype == "LICENSETRIAL")
                 {
-                    a.Append("*** This has been provided for temporary evaluation purposes only *** \r\n");
-                    a.Append("This key will stop working after: " + kg.Expires.ToString() + "\r\n");
+                    sb.Append("*** This has been provided for temporary evaluation purposes only *** \r\n");
+                    sb.Append("This key will stop working after: " + kg.Expires.ToString() + "\r\n");
                 }
                 else
                 {
-                    a.Append("This license key is provided for temporary use pending payment.\r\n");
-                    a.Append("The key will stop working after: " + kg.Expires.ToString() + "\r\n");
-                    a.Append("\r\n");
-                    a.Append("A permanent license key will be sent to you when payment \r\n"+
+                    sb.Append("This license key is provided for temporary use pending payment.\r\n");
+                    sb.Append("The key will stop working after: " + kg.Expires.ToString() + "\r\n");
+                    sb.Append("\r\n");
+                    sb.Append("A permanent license key will be sent to you when payment \r\n"+
                         "has been received and processed.  There will be no extensions or \r\n"+
                         "exceptions.  Please send in payment early enough to allow for \r\n"+
                         "mail and processing time to ensure uninterrupted use of AyaNova. \r\n");
                 }
-                a.Append("\r\n");
+                sb.Append("\r\n");
             }
-            a.Append("Registered to: ");
-            a.Append(kg.RegisteredTo);
-            a.Append("\r\n");
+            sb.Append("Registered to: ");
+            sb.Append(kg.RegisteredTo);
+            sb.Append("\r\n");
 
-            a.Append("Schedulable users: ");
-            a.Append(kg.ScheduleableUsers);
-            a.Append("\r\n");
+            sb.Append("Schedulable users: ");
+            sb.Append(kg.ScheduleableUsers);
+            sb.Append("\r\n");
 
-            a.Append("QuickBooks interface optional add on: ");
-            a.Append(kg.FeatureQuickBooksInterface ? "YES" : " Not purchased");
-            a.Append("\r\n");
+            sb.Append("QuickBooks interface optional add on: ");
+            sb.Append(kg.FeatureQuickBooksInterface ? "YES" : " Not purchased");
+            sb.Append("\r\n");
 
-            a.Append("PeachTree interface optional add on: ");
-            a.Append(kg.FeaturePeachTreeInterface ? "YES" : " Not purchased");
-            a.Append("\r\n");
+            sb.Append("PeachTree interface optional add on: ");
+            sb.Append(kg.FeaturePeachTreeInterface ? "YES" : " Not purchased");
+            sb.Append("\r\n");
 
-            a.Append("Web interface optional add on: ");
-            a.Append(kg.FeatureWebInterface ? "YES" : " Not purchased");
-            a.Append("\r\n\r\n");
+            sb.Append("Web interface optional add on: ");
+            sb.Append(kg.FeatureWebInterface ? "YES" : " Not purchased");
+            sb.Append("\r\n\r\n");
 
-            return a.ToString();
+            return sb.ToString();
         }
 
         private void mnuReadKey_Click(object sender, System.EventArgs e)
         {
              // Validates whatever is now in the output box. That may be a pasted key or the email
              // just generated. An invalid key shows only the reader's Status message.
-             KeyReader kg = new KeyReader(edOut.Text);
-             if( !kg.IsValid )
+             KeyReader kr = new KeyReader(edOut.Text);
+             if( !kr.IsValid )
              {
-                 MessageBox.Show(kg.Status);
+                 MessageBox.Show(kr.Status);
                  return;
              }
 
             string sExp = "Expires: n/a";
             // Expires is compared with null and then cast, so a key with no expiry shows "n/a".
-            if( kg.Expires != null )
-                sExp = "Expires: " + (DateTime)kg.Expires;
+            if( kr.Expires != null )
+                sExp = "Expires: " + (DateTime)kr.Expires;
 
              MessageBox.Show("Key is OK:\r\n" + sExp +
-                 "\r\n" + kg.RegisteredTo + 
-                 "\r\n" + kg.ScheduleableUsers + 
-                 "\r\n" + kg.Generated +
-                 "\r\nInstallable: " + kg.Installable);
+                 "\r\n" + kr.RegisteredTo + 
+                 "\r\n" + kr.ScheduleableUsers + 
+                 "\r\n" + kr.Generated +
+                 "\r\nInstallable: " + kr.Installable);
         }
 
         private void btn31Days_Click(object sender, System.EventArgs e)
