@@ -49,7 +49,7 @@ namespace generator
             Model3DGroup model = new Model3DGroup();
 
             //Add Light
-            GeometryModel3D myDirectionalLightModel = new GeometryModel3D();
+            GeometryModel3D boxModel = new GeometryModel3D();
             DirectionalLight myDirectionalLight = new DirectionalLight();
             myDirectionalLight.Color = Colors.White;
             // Pointing down and away along negative X and Z, so the top, front and side faces get
@@ -170,19 +170,19 @@ namespace generator
 
             triangleMesh.TriangleIndices = myTriangleIndicesCollection;
 
-            myDirectionalLightModel.Geometry = triangleMesh;
+            boxModel.Geometry = triangleMesh;
             //End of first geometry composition
 
             //Add Materials
             System.Windows.Media.Color color1 = new System.Windows.Media.Color();
             // Alpha 50 of 255 makes the box mostly see-through.
-            color1.A = (byte)50;
+            color1.A = 50;
             color1.R = 0;
             color1.G = 100;
             color1.B = 200;
 
             System.Windows.Media.Color color2 = new System.Windows.Media.Color();
-            color2.A = (byte)50;
+            color2.A = 50;
             color2.R = 0;
             color2.G = 100;
             color2.B = 200;
@@ -190,10 +190,10 @@ namespace generator
             DiffuseMaterial material1 = new DiffuseMaterial(new SolidColorBrush(color1));
             DiffuseMaterial material2 = new DiffuseMaterial(new SolidColorBrush(color2));
 
-            myDirectionalLightModel.Material = material1;
+            boxModel.Material = material1;
             // A back material keeps faces visible from inside or when their winding faces away
             // from the camera.
-            myDirectionalLightModel.BackMaterial = material2;
+            boxModel.BackMaterial = material2;
             //End materials
 
             //Add Transformations
@@ -236,10 +236,10 @@ namespace generator
             tt.OffsetZ = centerPosition[2];
             transformations.Children.Add(tt);
 
-            myDirectionalLightModel.Transform = transformations;
+            boxModel.Transform = transformations;
             //End of transformations
 
-            model.Children.Add(myDirectionalLightModel);
+            model.Children.Add(boxModel);
 
             this.model = model;
         }

@@ -60,13 +60,13 @@ namespace generator
 
             //Add Materials
             System.Windows.Media.Color color1 = new System.Windows.Media.Color();
-            color1.A = (byte)50;
+            color1.A = 50;
             color1.R = 0;
             color1.G = 100;
             color1.B = 200;
 
             System.Windows.Media.Color color2 = new System.Windows.Media.Color();
-            color2.A = (byte)50;
+            color2.A = 50;
             color2.R = 0;
             color2.G = 100;
             color2.B = 200;

@@ -44,15 +44,15 @@ namespace generator
             int translucency = 50;
             System.Windows.Media.Color translucentBlue = new System.Windows.Media.Color();
             translucentBlue.A = (byte)translucency;
-            translucentBlue.R = (byte)0;
-            translucentBlue.G = (byte)100;
-            translucentBlue.B = (byte)200;
+            translucentBlue.R = 0;
+            translucentBlue.G = 100;
+            translucentBlue.B = 200;
 
             System.Windows.Media.Color translucentBlack = new System.Windows.Media.Color();
             translucentBlack.A = (byte)translucency;
-            translucentBlack.R = (byte)0;
-            translucentBlack.G = (byte)100;
-            translucentBlack.B = (byte)200;
+            translucentBlack.R = 0;
+            translucentBlack.G = 100;
+            translucentBlack.B = 200;
 
             DiffuseMaterial blue_material = new DiffuseMaterial(new SolidColorBrush(translucentBlue));
             DiffuseMaterial black_material = new DiffuseMaterial(new SolidColorBrush(translucentBlack));
