@@ -16,7 +16,7 @@ namespace Generator
 		public bool DeviceStateConnected;
 		private SignalForm _signalForm;
 		Stack<string> _dataQueue = new Stack<string>();
-		private bool _frequencyMeasurment;
+		private bool _frequencyMeasurement;
 
 		public ComPortDataTransmit()
 		{
@@ -104,8 +104,8 @@ namespace Generator
             {
                 NumberDecimalSeparator = "."
             };
-            var f = "P" + phase.ToString("F3", nfi);
-			return SendData(f);
+            var command = "P" + phase.ToString("F3", nfi);
+			return SendData(command);
 		}
 
 		public bool SetFrequency(double frequency)
@@ -140,19 +140,19 @@ namespace Generator
             {
                 NumberDecimalSeparator = ".", NumberDecimalDigits = 9
             };
-            var f = "F" + frequency.ToString("F9", nfi);
-			return SendData(f);
+            var command = "F" + frequency.ToString("F9", nfi);
+			return SendData(command);
 		}
 
 		public void StartFrequencyMeasurement()
 		{
-			_frequencyMeasurment = true;
+			_frequencyMeasurement = true;
 			_timer.Start();
 		}
 
 		public void StopFrequencyMeasurement()
 		{
-			_frequencyMeasurment = false;
+			_frequencyMeasurement = false;
 			_timer.Stop();
 		}
 
@@ -200,8 +200,8 @@ namespace Generator
 
 			    // The baud rate is set before the tag is read and stays on the returned device.
 			    myFtdiDevice.SetBaudRate(9600);
-                var str = ReadFromEeprom(myFtdiDevice);
-			    if (str.Contains("DortazoGenerator1.0"))
+                var tag = ReadFromEeprom(myFtdiDevice);
+			    if (tag.Contains("DortazoGenerator1.0"))
 			    {
 			        if (FrequencyMeasured != null)
 			            FrequencyMeasured(this, new DevicesFoundArgs("Found"));
